@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class FrontEndInit : MonoBehaviour
+{
+	void Awake()
+	{
+		Debug.LogError("RORY: deprecated");
+	}
+}

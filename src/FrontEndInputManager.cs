@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class FrontEndInputManager : MonoBehaviour
+{
+	void Awake()
+	{
+		Debug.LogError("RORY: deprecated");
+	}
+}
