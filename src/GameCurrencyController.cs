@@ -12,16 +12,17 @@ This gameobject should be added to a GO that has an UIPanel, with a Hierarchy as
 |->Checkout Dialog
 |   >NGUI stuff.
 */
-class InGameGoldIAPDialog : MonoBehaviour
+class GameCurrencyController : MonoBehaviour
 {
 	// Script should be a singleton
-	static InGameGoldIAPDialog g_instance = null;
-	public static InGameGoldIAPDialog Instance()
+	static GameCurrencyController g_instance = null;
+	public static GameCurrencyController Instance()
 	{
 		return g_instance;
 	}
 
 	GameObject m_purchasePanel;
+	GameObject m_successDialog;
 
 	void Awake()
 	{
@@ -30,6 +31,9 @@ class InGameGoldIAPDialog : MonoBehaviour
 
 		m_purchasePanel = GameObjectUtils.FindChildGameObject(transform, "PurchasePanel");
 		GameObjectUtils.SetActiveRecursively(m_purchasePanel, false);
+
+		m_successDialog = GameObjectUtils.FindChildGameObject(transform, "SuccessDialog");
+		GameObjectUtils.SetActiveRecursively(m_successDialog, false);
 	}
 
 	// Check if showing
@@ -73,5 +77,20 @@ class InGameGoldIAPDialog : MonoBehaviour
 
 		// Hide everything
 		GameObjectUtils.SetActiveRecursively(m_purchasePanel, false);
+	}
+
+	/// <summary>
+	/// Closes the purchase panel, lifting its pause, and the success dialog; the success dialog's
+	/// button sends this.
+	/// </summary>
+	public void CloseAll()
+	{
+		OnCloseClicked();
+		GameObjectUtils.SetActiveRecursively(m_successDialog, false);
+	}
+
+	public void ShowSuccessDialog()
+	{
+		GameObjectUtils.SetActiveRecursively(m_successDialog, true);
 	}
 }

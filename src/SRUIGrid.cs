@@ -1,0 +1,76 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Lays its active children out in a column (or a row), one cell apart, ordered by the sort
+/// function when sorted is set. Setting repositionNow lays them out in the next Update.
+/// </summary>
+public class SRUIGrid : MonoBehaviour
+{
+	public bool m_vertical = true;
+	public float m_cellWidth = 200.0f;
+	public float m_cellHeight = 200.0f;
+
+	public bool sorted = false;
+	public bool repositionNow = false;
+
+	private List<Transform> m_items = new List<Transform>();
+	private System.Comparison<Transform> m_sortFunction;
+
+	public void SetSortFunction(System.Comparison<Transform> sortFunction)
+	{
+		m_sortFunction = sortFunction;
+	}
+
+	public void AddItem(Transform item)
+	{
+		item.parent = transform;
+		m_items.Add(item);
+	}
+
+	/// <summary>
+	/// Items are unparented at once, since Destroy only happens at the end of the frame and a
+	/// reposition before then must not count them.
+	/// </summary>
+	public void DestroyItems()
+	{
+		foreach (Transform item in m_items)
+		{
+			item.parent = null;
+			Destroy(item.gameObject);
+		}
+		m_items.Clear();
+	}
+
+	public void Reposition()
+	{
+		repositionNow = false;
+
+		List<Transform> children = new List<Transform>();
+		for (int i = 0; i < transform.childCount; i++)
+		{
+			Transform child = transform.GetChild(i);
+			if (child.gameObject.activeSelf)
+			{
+				children.Add(child);
+			}
+		}
+		if (sorted)
+		{
+			children.Sort(m_sortFunction);
+		}
+
+		for (int i = 0; i < children.Count; i++)
+		{
+			children[i].localPosition = m_vertical ? new Vector3(0.0f, -i * m_cellHeight, 0.0f) : new Vector3(i * m_cellWidth, 0.0f, 0.0f);
+		}
+	}
+
+	void Update()
+	{
+		if (repositionNow)
+		{
+			Reposition();
+		}
+	}
+}

@@ -1,0 +1,6 @@
+public enum eLocale
+{
+	CITY,
+	SUBURBS,
+	COUNTRYSIDE
+}

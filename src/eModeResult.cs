@@ -1,0 +1,6 @@
+public enum eModeResult
+{
+	GOLD,
+	SILVER,
+	FAILED
+}

@@ -1,0 +1,7 @@
+public enum eSoldierStat
+{
+	HEALTH,
+	ACCURACY,
+	SPEED,
+	RELOAD
+}

@@ -1,0 +1,6 @@
+public enum eTimeOfDay
+{
+	DAY,
+	DUSK,
+	NIGHT
+}

@@ -1,0 +1,23 @@
+// Stand-in for the time server: there is none on this machine, so the game keeps the local clock.
+using UnityEngine;
+
+public class R2TimeSync
+{
+	public int m_numSyncRequests = 0;
+
+	private static R2TimeSync g_instance = null;
+	public static R2TimeSync Instance()
+	{
+		if (g_instance == null)
+		{
+			g_instance = new R2TimeSync();
+		}
+		return g_instance;
+	}
+
+	public void SyncTimeWithServer()
+	{
+		m_numSyncRequests++;
+		Debug.Log("R2TimeSync: no time server configured, using the local clock");
+	}
+}
