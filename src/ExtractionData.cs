@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Present once the "ExtractionData15" scene is loaded.
+/// Present once the "ExtractionData15" scene is loaded. The scene's game data is kept across the
+/// single-mode loads that follow, as FlowController loads it only while no instance exists.
 /// </summary>
 public class ExtractionData : MonoBehaviour
 {
@@ -14,5 +15,6 @@ public class ExtractionData : MonoBehaviour
 	private void Awake()
 	{
 		g_instance = this;
+		DontDestroyOnLoad(gameObject);
 	}
 }

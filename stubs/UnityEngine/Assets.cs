@@ -133,6 +133,8 @@ namespace UnityEngine
 	{
 		[SerializeField] internal string m_name;
 		[SerializeField] float m_length;
+		[SerializeField] float m_speed = 1f;
+		[SerializeField] float m_time;
 		internal bool m_playing;
 
 		public AnimationState()
@@ -143,11 +145,10 @@ namespace UnityEngine
 		{
 			m_name = name;
 			m_length = length;
-			speed = 1f;
 		}
 
-		public float speed { get; set; }
-		public float time { get; set; }
+		public float speed { get { return m_speed; } set { m_speed = value; } }
+		public float time { get { return m_time; } set { m_time = value; } }
 		public float length { get { return m_length; } }
 
 		/// <summary>Moves time by the step; the state stops, and stays, at the end it runs into.</summary>

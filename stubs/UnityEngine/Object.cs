@@ -258,6 +258,7 @@ namespace UnityEngine
 		{
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			c.m_gameObject = this;
+			Serialisation.InitNulls(c);
 			m_components.Add(c);
 			Host.Wake(this);
 			return c;

@@ -24,6 +24,32 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>
+		/// As the engine's serialiser leaves a new script: serialised strings, arrays, lists and
+		/// serialisable classes are never null (engine object references may be).
+		/// </summary>
+		internal static void InitNulls(object target, int depth = 0)
+		{
+			for (Type t = target.GetType(); t != null && t != typeof(Component) && t != typeof(object) && depth < 7; t = t.BaseType)
+			{
+				foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					Type type = field.FieldType;
+					bool serialised = (field.IsPublic || field.IsDefined(typeof(SerializeField), false)) && !field.IsDefined(typeof(NonSerializedAttribute), false) && !field.IsInitOnly;
+					if (!serialised || !IsSerialisable(type) || type.IsValueType || typeof(Object).IsAssignableFrom(type) || field.GetValue(target) != null)
+					{
+						continue;
+					}
+					object value = type == typeof(string) ? string.Empty : type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type, true);
+					if (!type.IsArray && !(value is string) && !(value is IList))
+					{
+						InitNulls(value, depth + 1);
+					}
+					field.SetValue(target, value);
+				}
+			}
+		}
+
 		static bool IsSerialisable(Type type)
 		{
 			if (type.IsArray)
