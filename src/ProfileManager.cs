@@ -196,9 +196,4 @@ public class ProfileManager : MonoBehaviour
 	{
 		m_loadingFailed = true;
 	}
-
-	public bool HasLoadingFailed()
-	{
-		return m_loadingFailed;
-	}
 }
