@@ -84,6 +84,7 @@ static partial class Scenes
 	{
 		GameObject frontEnd = new GameObject("Frontend");
 		frontEnd.AddComponent<FrontEndStateController>();
+		BuildFrontEndScreens(frontEnd);
 		BuildFrontEndExtras(frontEnd);
 	}
 

@@ -28,6 +28,12 @@ class FrontEndStateController : MonoBehaviour
 		g_instance = this;
 	}
 
+	// The front end opens on the inspector's screen once every screen is awake.
+	private void Start()
+	{
+		OpenScreen(m_currentScreen, "OnTransitionToScreenStarted");
+	}
+
 	public bool IsAtScreen(string screenName)
 	{
 		return m_currentScreen == screenName;
