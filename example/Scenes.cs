@@ -64,6 +64,7 @@ static partial class Scenes
 		data.AddComponent<GameStateDataController>();
 		data.AddComponent<TimeData>();
 		data.AddComponent<PlayerLocationData>();
+		BuildMissionData(data);
 		BuildGameData(data);
 	}
 

@@ -79,26 +79,39 @@ public class CurrentMissionResults : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Pickups are always kept; the mission's rewards, scaled by how well the mode went, only on
-	/// success. The killed leave the roster, the living get their XP (with the player's XP boost).
+	/// The pickups, always kept, plus on success the mission's rewards scaled by how well the mode
+	/// went.
+	/// </summary>
+	public MissionRewards GetRewards()
+	{
+		MissionRewards maxRewards = CurrentMissionSetup.Instance().m_rewards;
+		MissionRewards rewards = new MissionRewards();
+		if (m_success && maxRewards != null)
+		{
+			rewards = new MissionRewards(maxRewards, m_modeResults.GetRewardPercentage());
+		}
+		rewards.m_credits += m_numCreditsPickups * m_creditsPerPickup;
+		rewards.m_zomberries += m_numZomberryPickups * m_zomberriesPerPickup;
+		return rewards;
+	}
+
+	/// <summary>
+	/// Hands the rewards to the player; the killed leave the roster, the living get their XP (with
+	/// the player's XP boost).
 	/// </summary>
 	public void ApplyResults()
 	{
 		PlayerData15 player = PlayerData15.Instance();
-		player.AwardCredits(m_numCreditsPickups * m_creditsPerPickup);
-		AwardZomberries(m_numZomberryPickups * m_zomberriesPerPickup, "Mission pickup");
-
-		MissionRewards maxRewards = CurrentMissionSetup.Instance().m_rewards;
-		if (m_success && maxRewards != null)
+		MissionRewards rewards = GetRewards();
+		player.AwardCredits(rewards.m_credits);
+		player.AwardResearchPoints(rewards.m_researchPoints);
+		if (rewards.m_zomberries > 0)
 		{
-			MissionRewards rewards = new MissionRewards(maxRewards, m_modeResults.GetRewardPercentage());
-			player.AwardCredits(rewards.m_credits);
-			player.AwardResearchPoints(rewards.m_researchPoints);
-			AwardZomberries(rewards.m_zomberries, "Mission reward");
-			if (rewards.IsUnlockMission())
-			{
-				EquipmentDatabase.Instance().MakeOwned(EquipmentDatabase.Instance().FindEquipment(rewards.m_equipmentUnlock));
-			}
+			player.AwardZomberries(rewards.m_zomberries, "Mission");
+		}
+		if (rewards.IsUnlockMission())
+		{
+			EquipmentDatabase.Instance().MakeOwned(EquipmentDatabase.Instance().FindEquipment(rewards.m_equipmentUnlock));
 		}
 
 		m_modeResults.ApplyResults(m_success);
@@ -119,14 +132,5 @@ public class CurrentMissionResults : MonoBehaviour
 		m_soldierResults.Clear();
 		m_numCreditsPickups = 0;
 		m_numZomberryPickups = 0;
-	}
-
-	private void AwardZomberries(int num, string description)
-	{
-		// Only real awards reach the player's gold log.
-		if (num > 0)
-		{
-			PlayerData15.Instance().AwardZomberries(num, description);
-		}
 	}
 }

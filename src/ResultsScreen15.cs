@@ -55,7 +55,7 @@ public class ResultsScreen15 : MonoBehaviour
 			rewards.m_zomberries = 10;
 			rewards.m_equipmentUnlock = "GunTurretL2Tower";
 			
-			CurrentMissionSetup.Instance().Init(0, 0, eLocale.CITY, eMode.REPAIR, eTimeOfDay.NIGHT, null, 1.0f, null, null);
+			CurrentMissionSetup.Instance().Init(0, 0, eLocale.CITY, eMode.REPAIR, eTimeOfDay.NIGHT, rewards, 1.0f, null, null);
 
 			// Lotsa soldiers.
 			SoldierData soldier = SoldierRoster.Instance().CreateNewSoldier(0, 0);			
