@@ -65,6 +65,7 @@ static partial class Scenes
 		data.AddComponent<TimeData>();
 		data.AddComponent<PlayerLocationData>();
 		BuildMissionData(data);
+		BuildDialogData(data);
 		BuildGameData(data);
 	}
 
