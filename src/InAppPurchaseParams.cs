@@ -10,7 +10,7 @@ public class InAppPurchaseParams : MonoBehaviour
 	public class ProductParams
 	{
 		public int m_goldInPack;
-		public int m_creditsInPack;
+		public int m_creditsInPack;				// in thousands of credits
 		public int m_researchPointsInPack;
 		public int m_goldCost;					// 0 = sold for money only
 		public int m_sortScore;

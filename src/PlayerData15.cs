@@ -354,6 +354,13 @@ public class PlayerData15 : MonoBehaviour
 
     private void DetectFoulPlay(string actionDescription)
     {
+        if (IsGoldFoulPlay() || IsResearchPointsFoulPlay())
+        {
+            Dictionary<string, string> parameters = AnalyticsTracker.Instance().GetParamsDictionary();
+            parameters.Add("Action", actionDescription);
+            AnalyticsTracker.Instance().LogEvent("FoulPlay", parameters);
+            Debug.LogWarning("Foul play detected: " + actionDescription);
+        }
     }
 
     public void SpendZomberries(int num, string itemDescription)

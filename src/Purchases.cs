@@ -91,24 +91,28 @@ public class Purchases : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Delivers a bought pack, its extra-free share included (special items are delivered by their
-	/// widget), then tells the listeners.
+	/// Delivers a bought pack with the special-offer bonus its store widget shows (special items are
+	/// delivered by their widget), then tells the listeners.
 	/// </summary>
 	public void ProcessPurchaseComplete(eProduct product, object receipt)
 	{
 		InAppPurchaseParams param = InAppPurchaseParams.Instance();
-		float extra = 1f + param.GetExtraPercentageFree(product);
+		float extra = param.GetExtraPercentageFree(product);
 		if (IsGoldPack(product))
 		{
-			PlayerData15.Instance().AwardIAPZomberries((int)(param.GetGoldInPack(product) * extra), product);
+			int gold = param.GetGoldInPack(product);
+			PlayerData15.Instance().AwardIAPZomberries(gold + (int)(gold * extra), product);
 		}
 		else if (IsCreditPack(product))
 		{
-			PlayerData15.Instance().AwardIAPCredits((int)(param.GetCreditsInPack(product) * extra), product);
+			// Credit packs are entered in thousands, as the store's extra-free sticker counts them.
+			int credits = param.GetCreditsInPack(product);
+			PlayerData15.Instance().AwardIAPCredits((credits + (int)(credits * extra)) * 1000, product);
 		}
 		else if (IsResearchPointsPack(product))
 		{
-			PlayerData15.Instance().AwardIAPResearchPoints((int)(param.GetResearchPointsInPack(product) * extra), product);
+			int points = param.GetResearchPointsInPack(product);
+			PlayerData15.Instance().AwardIAPResearchPoints(points + (int)(points * extra), product);
 		}
 
 		if (m_purchaseCompleteEvent != null)
