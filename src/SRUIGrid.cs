@@ -30,12 +30,17 @@ public class SRUIGrid : MonoBehaviour
 
 	/// <summary>
 	/// Items are unparented at once, since Destroy only happens at the end of the frame and a
-	/// reposition before then must not count them.
+	/// reposition before then must not count them. Items already destroyed (a retired soldier's
+	/// row) are skipped.
 	/// </summary>
 	public void DestroyItems()
 	{
 		foreach (Transform item in m_items)
 		{
+			if (item == null)
+			{
+				continue;
+			}
 			item.parent = null;
 			Destroy(item.gameObject);
 		}
