@@ -4,15 +4,16 @@ using UnityEngine;
 public static class GameObjectUtils
 {
 	/// <summary>
-	/// Sets root and every object below it active or inactive.
+	/// Sets every object below root and then root itself active or inactive, so the whole hierarchy
+	/// has its state before root's scripts get OnEnable (and what they hide there stays hidden).
 	/// </summary>
 	public static void SetActiveRecursively(GameObject root, bool active)
 	{
-		root.SetActive(active);
 		for (int i = 0; i < root.transform.childCount; i++)
 		{
 			SetActiveRecursively(root.transform.GetChild(i).gameObject, active);
 		}
+		root.SetActive(active);
 	}
 
 	/// <summary>

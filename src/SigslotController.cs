@@ -37,9 +37,14 @@ public static class SigslotController
 		{
 			return;
 		}
-		// A copy, so a slot may register or unregister while the signal is delivered.
+		// A copy, so a slot may register or unregister while the signal is delivered. A destroyed
+		// owner gets no signal.
 		foreach (MonoBehaviour owner in owners.ToArray())
 		{
+			if (owner == null)
+			{
+				continue;
+			}
 			MethodInfo slot = owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			slot.Invoke(owner, args);
 		}

@@ -152,17 +152,8 @@ public class SoldierTests
 			director = Add<FENarrativeDirector>(null, "Director");
 		});
 		Host.RunFrame();
-		try
-		{
-			test(director, GlobeDataController.Instance().GetComponentsInChildren<GlobeLocationData>());
-			Assert.True(NoErrors());
-		}
-		finally
-		{
-			// OnDestroy unregisters the slots; SigslotController's registry outlives World.Reset.
-			UnityEngine.Object.Destroy(director.gameObject);
-			Host.RunFrame();
-		}
+		test(director, GlobeDataController.Instance().GetComponentsInChildren<GlobeLocationData>());
+		Assert.True(NoErrors());
 	}
 
 	[Fact]

@@ -181,9 +181,6 @@ public class StoreTests
 		True(Find("GOLD_PACK_2/Sticker").activeSelf);
 		// Gold-priced packs compare gold costs, not money prices.
 		Equal("40", Text("RESEARCH_PACK_2/Sticker/AmountLabel"));
-		// Opening the panel re-shows children after OnEnable hid them: enable the pack again.
-		Find("GOLD_PACK_4").SetActive(false);
-		Find("GOLD_PACK_4").SetActive(true);
 		False(Find("GOLD_PACK_4/Sticker").activeSelf);
 	}
 
