@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 static partial class Scenes
 {
-	static partial void BuildFrontEndExtras(GameObject frontEnd)
+	static void BuildFrontEndExtras(GameObject frontEnd)
 	{
 		BuildDialogs(frontEnd);
 	}

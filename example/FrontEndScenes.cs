@@ -1,12 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// The title scene's company logo over the title screen, with the flow that opens it and the
-/// helicopter it plays; the front-end screens a player reaches.
+/// The title scene's company logo over the title screen, with the flow that opens it; the
+/// front-end screens a player reaches.
 /// </summary>
 static partial class Scenes
 {
-	static partial void BuildTitleExtras(GameObject title)
+	static void BuildTitleExtras(GameObject title)
 	{
 		// The title screen opens behind the logo, which the flow opens first.
 		GameObject titleScreen = title.transform.Find("TitleScreen").gameObject;
@@ -16,19 +16,12 @@ static partial class Scenes
 		Child(logo, "Logo").AddComponent<MeshRenderer>();
 		title.AddComponent<FrontEndScreens>().m_screens = new[] { logo, titleScreen };
 
-		GameObject audio = Child(title, "Audio");
-		audio.AddComponent<PlayerPreferences>();
-		GeneralAudioManager.Clip helicopter = new GeneralAudioManager.Clip { m_ID = "FE_Helicopter", m_clip = new AudioClip("Helicopter", 5f) };
-		audio.AddComponent<GeneralAudioManager>().m_clips = new[] { helicopter };
-		audio.AddComponent<FrontEndAudioManager>();
-
 		// A root object: the flow keeps it across loads.
 		new GameObject("FrontEndFlow").AddComponent<FrontEndFlow>().m_firstScreenType = "CompanyLogoScreen";
 	}
 
 	/// <summary>The front end opens on the roster screen; its confirm leads to the mission screen.</summary>
-	static partial void BuildFrontEndScreens(GameObject frontEnd);
-	static partial void BuildFrontEndScreens(GameObject frontEnd)
+	static void BuildFrontEndScreens(GameObject frontEnd)
 	{
 		GameObject roster = Child(frontEnd, "RosterScreen");
 		roster.AddComponent<RosterScreen>();

@@ -5,10 +5,8 @@ using UnityEngine;
 /// </summary>
 static partial class Scenes
 {
-	/// <summary>Called by BuildExtractionData: the mission being played, its results and the soldiers.</summary>
-	static partial void BuildMissionData(GameObject data);
-
-	static partial void BuildMissionData(GameObject data)
+	/// <summary>The mission being played, its results and the soldiers.</summary>
+	static void BuildMissionData(GameObject data)
 	{
 		GameObject missions = Child(data, "Missions");
 		missions.AddComponent<CurrentMissionSetup>();
@@ -25,7 +23,7 @@ static partial class Scenes
 		Child(data, "Soldiers").AddComponent<SoldierRoster>().m_soldierPrefab = soldier;
 	}
 
-	static partial void BuildResultsScreen()
+	static void BuildResultsScreen()
 	{
 		GameObject screen = new GameObject("ResultsScreen15");
 		screen.AddComponent<ResultsScreen15>();

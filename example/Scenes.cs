@@ -15,7 +15,7 @@ static partial class Scenes
 		Host.RegisterScene("EmptyScene", () => { });
 		Host.RegisterScene("Frontend15", BuildFrontEnd);
 		Host.RegisterScene("LoadLevel", () => new GameObject("LoadLevel").AddComponent<WorldGrid>());
-		Host.RegisterScene("ResultsScreen15", () => BuildResultsScreen());
+		Host.RegisterScene("ResultsScreen15", BuildResultsScreen);
 		Host.RegisterScene("Pre_Mission_StoryScreen", () => { });
 		Host.RegisterScene("Post_Mission_StoryScreen", () => { });
 	}
@@ -41,7 +41,12 @@ static partial class Scenes
 		profile.AddComponent<PersistantGameObject>();
 		Child(profile, "PettyData").AddComponent<PettyData>();
 		Child(profile, "PlayerData").AddComponent<PlayerData15>();
-		BuildBootExtras(game);
+		GameObject audio = Child(game, "Audio");
+		audio.AddComponent<PlayerPreferences>();
+		audio.AddComponent<AudioManager>();
+		audio.AddComponent<MusicManager>();
+		audio.AddComponent<FrontEndAudioManager>();
+		audio.AddComponent<GeneralAudioManager>().m_clips = new[] { Clip("FE_Helicopter"), Clip("FE_CaseOpen"), Clip("Music_IAP"), Clip("Music_MissionSuccess"), Clip("Music_MissionFailed") };
 		new GameObject("Boot").AddComponent<GameBoot>();
 	}
 
@@ -66,7 +71,6 @@ static partial class Scenes
 		data.AddComponent<PlayerLocationData>();
 		BuildMissionData(data);
 		BuildDialogData(data);
-		BuildGameData(data);
 	}
 
 	static void BuildTitleScreen()
@@ -89,11 +93,4 @@ static partial class Scenes
 		BuildFrontEndScreens(frontEnd);
 		BuildFrontEndExtras(frontEnd);
 	}
-
-	// Filled by the parts of the example that place the screens, dialogs and results.
-	static partial void BuildBootExtras(GameObject game);
-	static partial void BuildGameData(GameObject data);
-	static partial void BuildTitleExtras(GameObject title);
-	static partial void BuildFrontEndExtras(GameObject frontEnd);
-	static partial void BuildResultsScreen();
 }

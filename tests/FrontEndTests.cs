@@ -84,12 +84,16 @@ public class FrontEndTests
 	{
 		World.Reset();
 		Scenes.Register();
-		SceneManager.LoadScene("TitleScreen15");
-		Host.RunFrame(0.5f);
-		GameObject logo = Program.Find("TitleScreen15/CompanyLogo");
+		SceneManager.LoadScene("Boot");
+		GameObject logo = null;
+		while (logo == null)
+		{
+			Host.RunFrame(0.5f);
+			logo = Program.Find("TitleScreen15/CompanyLogo");
+		}
 		MeshRenderer mesh = logo.GetComponentInChildren<MeshRenderer>();
 		Assert.NotNull(Program.Find("TitleScreen15/TitleScreen"));
-		Assert.Contains(Program.Find("TitleScreen15/Audio").GetComponents<AudioSource>(), s => s.isPlaying && s.clip.name == "Helicopter");
+		Assert.Contains(Program.Find("Game/Audio").GetComponents<AudioSource>(), s => s.isPlaying && s.clip.name == "FE_Helicopter");
 		for (int i = 0; i < 5; i++)
 		{
 			Host.RunFrame(0.5f);
