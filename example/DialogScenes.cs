@@ -7,11 +7,6 @@ using UnityEngine;
 /// </summary>
 static partial class Scenes
 {
-	static void BuildFrontEndExtras(GameObject frontEnd)
-	{
-		BuildDialogs(frontEnd);
-	}
-
 	/// <summary>The costs the gold dialogs read in Awake and the inventory the quit waits on (game data).</summary>
 	internal static void BuildDialogData(GameObject data)
 	{

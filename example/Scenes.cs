@@ -91,6 +91,6 @@ static partial class Scenes
 		GameObject frontEnd = new GameObject("Frontend");
 		frontEnd.AddComponent<FrontEndStateController>();
 		BuildFrontEndScreens(frontEnd);
-		BuildFrontEndExtras(frontEnd);
+		BuildDialogs(frontEnd);
 	}
 }
