@@ -5,19 +5,11 @@ using UnityEngine;
 /// </summary>
 public class SquadSelectRecruitItem : MonoBehaviour
 {
-	GameObject m_soldierPrefab;
 	int m_level;
-	int m_cost;
-	bool m_premium;
-	ContinueCallback m_callback;
 
 	public void Init(GameObject soldierPrefab, int level, int cost, bool premium, ContinueCallback callback)
 	{
-		m_soldierPrefab = soldierPrefab;
 		m_level = level;
-		m_cost = cost;
-		m_premium = premium;
-		m_callback = callback;
 
 		// Levels are shown +1, as for the soldiers.
 		GameObjectUtils.GetChildComponent<UILabel>(transform, "LevelLabel").text = (level + 1).ToString();
