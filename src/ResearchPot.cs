@@ -1,18 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Research points for side missions. The pot starts full and fills at m_fillPerDay per real day
-/// up to m_capacity; a side mission created gives its authored points plus the whole points in
-/// the pot, which it takes out (a fraction stays behind).
+/// Research points for side missions: a side mission created gives its authored points plus the
+/// whole points in the pot, which it takes out.
 /// </summary>
-public class ResearchPot : MonoBehaviour
+public class ResearchPot : SideMissionPot
 {
-	public float m_fillPerDay = 10f;
-	public float m_capacity = 10f;
-
-	private float m_amount = 0f;
-	private float m_lastFillDay = -1f;
-
 	private static ResearchPot g_instance = null;
 	public static ResearchPot Instance()
 	{
@@ -26,12 +19,6 @@ public class ResearchPot : MonoBehaviour
 
 	public int GetSideMissionReward(int authoredPoints)
 	{
-		float now = CurrentTime.GetCurrentTimeInDays();
-		m_amount = m_lastFillDay < 0f ? m_capacity : Mathf.Min(m_amount + (now - m_lastFillDay) * m_fillPerDay, m_capacity);
-		m_lastFillDay = now;
-
-		int fromPot = (int)m_amount;
-		m_amount -= fromPot;
-		return authoredPoints + fromPot;
+		return authoredPoints + TakeFromPot();
 	}
 }
