@@ -56,9 +56,11 @@ static class Program
 	/// <summary>Applies one line of input; returns the frames to wait before the next line.</summary>
 	static int Apply(string[] words)
 	{
-		if (words.Length == 2 && words[0] == "key")
+		KeyCode key;
+		int frames;
+		if (words.Length == 2 && words[0] == "key" && Enum.TryParse(words[1], out key))
 		{
-			Host.PressKey(Enum.Parse<KeyCode>(words[1]));
+			Host.PressKey(key);
 		}
 		else if (words.Length == 3 && words[0] == "click")
 		{
@@ -73,9 +75,9 @@ static class Program
 				target.SendMessage(words[2], null, SendMessageOptions.DontRequireReceiver);
 			}
 		}
-		else if (words.Length == 2 && words[0] == "wait")
+		else if (words.Length == 2 && words[0] == "wait" && int.TryParse(words[1], out frames))
 		{
-			return int.Parse(words[1]);
+			return frames;
 		}
 		else if (words.Length > 0)
 		{

@@ -3,14 +3,12 @@ using System.Security.Cryptography;
 using System.Text;
 
 /// <summary>
-/// Encrypts saved profiles with AES (GCM mode, the game's own key). The string form is Base64 of
-/// nonce, tag and cipher text; anything that was not made by EncryptToString fails to decrypt and throws.
+/// Encrypts saved profiles with AES (CBC mode, the game's own key). The string form is Base64 of the
+/// IV followed by the cipher text.
 /// </summary>
 public class Encryption
 {
-	private const int NONCE_SIZE = 12;
-	private const int TAG_SIZE = 16;
-	private static readonly byte[] g_key = SHA256.HashData(Encoding.UTF8.GetBytes("Global Outbreak profile key"));
+	private static readonly byte[] g_key = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes("saved profile key"));
 
 	private static Encryption g_instance = null;
 	public static Encryption Instance()
@@ -24,23 +22,28 @@ public class Encryption
 
 	public string EncryptToString(byte[] bytes)
 	{
-		byte[] data = new byte[NONCE_SIZE + TAG_SIZE + bytes.Length];
-		RandomNumberGenerator.Fill(data.AsSpan(0, NONCE_SIZE));
-		using (AesGcm aes = new AesGcm(g_key, TAG_SIZE))
+		using (Aes aes = Aes.Create())
 		{
-			aes.Encrypt(data.AsSpan(0, NONCE_SIZE), bytes, data.AsSpan(NONCE_SIZE + TAG_SIZE), data.AsSpan(NONCE_SIZE, TAG_SIZE));
+			aes.Key = g_key;
+			aes.GenerateIV();
+			byte[] cipher = aes.CreateEncryptor().TransformFinalBlock(bytes, 0, bytes.Length);
+			byte[] data = new byte[aes.IV.Length + cipher.Length];
+			aes.IV.CopyTo(data, 0);
+			cipher.CopyTo(data, aes.IV.Length);
+			return Convert.ToBase64String(data);
 		}
-		return Convert.ToBase64String(data);
 	}
 
 	public byte[] DecryptToBytes(string text)
 	{
 		byte[] data = Convert.FromBase64String(text);
-		byte[] bytes = new byte[data.Length - NONCE_SIZE - TAG_SIZE];
-		using (AesGcm aes = new AesGcm(g_key, TAG_SIZE))
+		using (Aes aes = Aes.Create())
 		{
-			aes.Decrypt(data.AsSpan(0, NONCE_SIZE), data.AsSpan(NONCE_SIZE + TAG_SIZE), data.AsSpan(NONCE_SIZE, TAG_SIZE), bytes);
+			aes.Key = g_key;
+			byte[] iv = new byte[aes.BlockSize / 8];
+			Array.Copy(data, iv, iv.Length);
+			aes.IV = iv;
+			return aes.CreateDecryptor().TransformFinalBlock(data, iv.Length, data.Length - iv.Length);
 		}
-		return bytes;
 	}
 }

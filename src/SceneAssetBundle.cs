@@ -17,9 +17,6 @@ public class SceneAssetBundle : MonoBehaviour
         Failure,
         Success,
     }
-    /// <summary>
-    /// Stays Success after the first load, so later load handles report done at once.
-    /// </summary>
     private eState m_state = eState.InProgress;
 
     private string m_owningLevelName = string.Empty;
@@ -76,6 +73,7 @@ public class SceneAssetBundle : MonoBehaviour
         // Don't re-load an existing bundle
         if (m_assetBundle == null)
         {
+            m_state = eState.InProgress;
             // The uri must end with a separator, since the file name is appended directly.
             uri += name + ".unity3d";
 

@@ -29,26 +29,20 @@ public class R2TweakFileDownloader : MonoBehaviour
 		return Path.Combine(Application.persistentDataPath, g_serverFolder, fileName);
 	}
 
-	// False when there is no tweak server to ask. The callback gets the file and its online
-	// version; a file missing on the server is a failed download, with no callback.
+	// False when there is no tweak server or the file is not on it; else the callback gets the
+	// file and its online version.
 	public bool DownloadTweakFile(string fileName, int version, FileDownloadedCallback callback)
 	{
 		string path = GetServerFilePath(fileName);
-		if (path == null)
+		if (path == null || !File.Exists(path))
 		{
+			Debug.LogWarning("Tweak file download failed, not on the server: " + path);
 			return false;
 		}
 
 		Debug.Log("Requesting tweak file " + fileName + " newer than version " + version);
-		if (File.Exists(path))
-		{
-			int onlineVersion = OnlineTweakFileVersionController.Instance().GetOnlineVersion(fileName.Replace(".bin", string.Empty));
-			callback(File.ReadAllBytes(path), onlineVersion);
-		}
-		else
-		{
-			Debug.LogWarning("Tweak file download failed, not on the server: " + path);
-		}
+		int onlineVersion = OnlineTweakFileVersionController.Instance().GetOnlineVersion(fileName.Replace(".bin", string.Empty));
+		callback(File.ReadAllBytes(path), onlineVersion);
 		return true;
 	}
 }

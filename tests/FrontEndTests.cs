@@ -137,6 +137,7 @@ public class FrontEndTests
 			SceneManager.LoadScene("Other");
 			Host.RunFrame();
 			Assert.Equal(bundleBuilt, Host.Log.Contains("Unloading AssetBundle Level"));
+			Assert.False(AssetBundleManager.Instance().LoadLevelAdditiveAsync("Level").isDone);	// a new load is not done before its scene is in
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -261,5 +262,14 @@ public class PresentationTests
 		Assert.Equal(21, Host.GuiLabels.Count);
 		Assert.Equal("line 4", Host.GuiLabels[0]);
 		Assert.Equal("line 24", Host.GuiLabels[20]);
+	}
+
+	[Fact]
+	public void BoundsAreOutlinedFlatAtTheDepthOfTheirCentre()
+	{
+		World.Reset();
+		NGUIDebug.DrawBounds(new Bounds(new Vector3(1, 1, 5), new Vector3(2, 4, 6)));
+		Vector3 V(float x, float y) => new Vector3(x, y, 5);
+		Assert.Equal(new[] { (V(0, -1), V(2, -1)), (V(0, -1), V(0, 3)), (V(2, -1), V(2, 3)), (V(0, 3), V(2, 3)) }, Host.DrawnLines.Select(l => (l.start, l.end)));
 	}
 }

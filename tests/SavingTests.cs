@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -212,6 +213,26 @@ public class SavingTests
 		LoadTweaks(tweaks);
 		Assert.Equal(7, tweaks.m_fillHeloicopterFuelCost);
 		Assert.Equal(45 + 10, tweaks.GetPremiumRecruitCost(5, 1));
+	}
+
+	[Fact]
+	public void ATweakFileNotOnTheServerComesFromCloudStorage()
+	{
+		World.Reset();
+		ZomberryParams tweaks = Tweaks();
+		string server = Path.Combine(Application.persistentDataPath, R2TweakFileDownloader.g_serverFolder);
+		Directory.CreateDirectory(server);
+		File.WriteAllText(Path.Combine(server, "versions.txt"), "ZomberryParams = 2\n");
+		GameObject versions = new GameObject("TweakVersions");
+		versions.AddComponent<OnlineTweakFileVersionController>();
+		versions.AddComponent<AmazonS3>();
+
+		LoadTweaks(tweaks);
+		string asked = Host.Log.Last(l => l.StartsWith("Warning: AmazonS3: no file ")).Substring(27);
+		Directory.CreateDirectory(Path.GetDirectoryName(asked));
+		File.Copy(SaveInEditor(tweaks, 7, 45), asked);
+		LoadTweaks(tweaks);
+		Assert.Equal(7, tweaks.m_fillHeloicopterFuelCost);
 	}
 
 	[Fact]

@@ -36,6 +36,9 @@ namespace UnityEngine
 		/// <summary>The labels GUILayout drew in the last frame's OnGUI.</summary>
 		public static readonly List<string> GuiLabels = new List<string>();
 
+		/// <summary>The lines Debug.DrawLine drew since the start of this frame.</summary>
+		public static readonly List<(Vector3 start, Vector3 end, Color color)> DrawnLines = new List<(Vector3, Vector3, Color)>();
+
 		public static bool HasQuit { get { return Application.g_quit; } }
 
 		/// <summary>Starts afresh (the objects of before count as destroyed): no objects, scenes, assets, prefs or time; dataPath and persistentDataPath under the folder.</summary>
@@ -60,6 +63,7 @@ namespace UnityEngine
 			g_deferred.Clear();
 			Log.Clear();
 			GuiLabels.Clear();
+			DrawnLines.Clear();
 			PlayerPrefs.g_prefs.Clear();
 			Time.Reset();
 			Application.Reset(Path.GetFullPath(dataFolder));
@@ -119,6 +123,7 @@ namespace UnityEngine
 		public static void RunFrame(float deltaTime = 1f / 30f)
 		{
 			Time.Advance(deltaTime);
+			DrawnLines.Clear();
 			while (g_loads.Count > 0)
 			{
 				var load = g_loads[0];

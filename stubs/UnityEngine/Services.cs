@@ -88,8 +88,8 @@ namespace UnityEngine
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { LogError(exception); }
 
-		/// <summary>Nothing is drawn: there is no renderer.</summary>
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+		/// <summary>Nothing is drawn: the line is kept for the host to read.</summary>
+		public static void DrawLine(Vector3 start, Vector3 end, Color color) { Host.DrawnLines.Add((start, end, color)); }
 	}
 
 	public enum KeyCode
