@@ -2,13 +2,11 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Lays its active children out in a column (or a row), one cell apart, ordered by the sort
+/// Lays its active children out in a column, one cell apart, ordered by the sort
 /// function when sorted is set. Setting repositionNow lays them out in the next Update.
 /// </summary>
 public class SRUIGrid : MonoBehaviour
 {
-	public bool m_vertical = true;
-	public float m_cellWidth = 200.0f;
 	public float m_cellHeight = 200.0f;
 
 	public bool sorted = false;
@@ -67,7 +65,7 @@ public class SRUIGrid : MonoBehaviour
 
 		for (int i = 0; i < children.Count; i++)
 		{
-			children[i].localPosition = m_vertical ? new Vector3(0.0f, -i * m_cellHeight, 0.0f) : new Vector3(i * m_cellWidth, 0.0f, 0.0f);
+			children[i].localPosition = new Vector3(0.0f, -i * m_cellHeight, 0.0f);
 		}
 	}
 

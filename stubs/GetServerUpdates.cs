@@ -3,8 +3,6 @@ using UnityEngine;
 
 public class GetServerUpdates
 {
-	public int m_numPings = 0;
-
 	private static GetServerUpdates g_instance = null;
 	public static GetServerUpdates Instance()
 	{
@@ -17,7 +15,6 @@ public class GetServerUpdates
 
 	public void PingServer()
 	{
-		m_numPings++;
 		Debug.Log("GetServerUpdates: no update server configured, ping not sent");
 	}
 }

@@ -3,8 +3,6 @@ using UnityEngine;
 
 public class R2TimeSync
 {
-	public int m_numSyncRequests = 0;
-
 	private static R2TimeSync g_instance = null;
 	public static R2TimeSync Instance()
 	{
@@ -17,7 +15,6 @@ public class R2TimeSync
 
 	public void SyncTimeWithServer()
 	{
-		m_numSyncRequests++;
 		Debug.Log("R2TimeSync: no time server configured, using the local clock");
 	}
 }

@@ -17,7 +17,6 @@ namespace UnityEngine
 		}
 
 		public byte[] bytes { get { return m_bytes; } }
-		public string text { get { return System.Text.Encoding.UTF8.GetString(m_bytes); } }
 	}
 
 	public static class Resources
@@ -266,14 +265,13 @@ namespace UnityEngine
 
 	public class AssetBundle : Object
 	{
-		public bool m_unloaded;
-
 		internal AssetBundle(string name)
 		{
 			this.name = name;
 		}
 
-		public void Unload(bool unloadAllLoadedObjects) { m_unloaded = true; }
+		/// <summary>Nothing to release: a bundle here holds no assets.</summary>
+		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 
 	/// <summary>Reads file:// addresses on this machine; anything else fails, as there is no network.</summary>

@@ -24,7 +24,6 @@ namespace UnityEngine
 		static Dictionary<string, Object> g_resources = new Dictionary<string, Object>();
 		static Dictionary<(Type, string), MethodInfo[]> g_methods = new Dictionary<(Type, string), MethodInfo[]>();
 		internal static HashSet<KeyCode> g_keysDown = new HashSet<KeyCode>();
-		internal static List<string> g_loadedScenes = new List<string>();
 		internal static string g_activeScene = string.Empty;
 		static string g_buildingScene;
 		static int g_deferDepth;
@@ -57,7 +56,6 @@ namespace UnityEngine
 			g_sceneOrder.Clear();
 			g_resources.Clear();
 			g_keysDown.Clear();
-			g_loadedScenes.Clear();
 			g_activeScene = string.Empty;
 			g_deferDepth = 0;
 			g_deferred.Clear();
@@ -611,10 +609,8 @@ namespace UnityEngine
 						DestroyNow(go);
 					}
 				}
-				g_loadedScenes.Clear();
 				g_activeScene = name;
 			}
-			g_loadedScenes.Add(name);
 			Debug.Log("Scene loaded: " + name + (mode == LoadSceneMode.Additive ? " (additive)" : string.Empty));
 			g_buildingScene = name;
 			try

@@ -9,14 +9,13 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 
 		internal static void Reset()
 		{
-			deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0f;
+			deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f;
 			frameCount = 0;
 			timeScale = 1f;
 		}
@@ -26,7 +25,6 @@ namespace UnityEngine
 			frameCount++;
 			unscaledDeltaTime = step;
 			deltaTime = step * timeScale;
-			time += deltaTime;
 			realtimeSinceStartup += step;
 		}
 	}
@@ -118,8 +116,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { g_prefs[key] = value; }
 		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
 		public static void SetInt(string key, int value) { g_prefs[key] = value; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
-		public static void SetFloat(string key, float value) { g_prefs[key] = value; }
 		public static bool HasKey(string key) { return g_prefs.ContainsKey(key); }
 		public static void DeleteKey(string key) { g_prefs.Remove(key); }
 	}
