@@ -60,17 +60,19 @@ static class Program
 		{
 			Host.PressKey(Enum.Parse<KeyCode>(words[1]));
 		}
-		else if (words.Length == 3 && words[0] == "click")
+		else if (words.Length >= 3 && words[0] == "click")
 		{
-			GameObject target = Find(words[1]);
+			// A name in the path may hold spaces, e.g. a roster row's "Soldier 1".
+			string path = string.Join(" ", words, 1, words.Length - 2);
+			GameObject target = Find(path);
 			if (target == null)
 			{
-				Console.WriteLine("No active object at " + words[1]);
+				Console.WriteLine("No active object at " + path);
 			}
 			else
 			{
 				// As the UI library's button does: the message goes to the button's target object.
-				target.SendMessage(words[2], null, SendMessageOptions.DontRequireReceiver);
+				target.SendMessage(words[words.Length - 1], null, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 		else if (words.Length == 2 && words[0] == "wait")

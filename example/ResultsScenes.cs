@@ -18,9 +18,7 @@ static partial class Scenes
 		{
 			Child(missions, mode.ToString()).AddComponent<MissionSpec>().m_mode = mode;
 		}
-		GameObject soldier = Host.NewPrefab("Soldier");
-		soldier.AddComponent<SoldierData>();
-		Child(data, "Soldiers").AddComponent<SoldierRoster>().m_soldierPrefab = soldier;
+		BuildSoldiers(Child(data, "Soldiers").AddComponent<SoldierRoster>());
 	}
 
 	static void BuildResultsScreen()

@@ -105,6 +105,9 @@ internal class FlowController : MonoBehaviour
 
 	public void LoadNewGame()
 	{
+		// A new game starts the stage, its clock at 0.
+		GameStateDataController.Instance().m_stageInProgress = true;
+		TimeData.Instance().m_timePassed = 0.0f;
 		LoadFrontEnd();
 	}
 

@@ -29,9 +29,20 @@ public class SoldierData : MonoBehaviour
 		return m_level;
 	}
 
+	/// <summary>
+	/// The total XP less the cost of each stat level bought.
+	/// </summary>
 	public int GetAvailableXP()
 	{
-		return m_xp;
+		int xp = m_xp;
+		foreach (SoldierStat stat in GetComponentsInChildren<SoldierStat>(true))
+		{
+			for (int level = 0; level < stat.GetLevel(); level++)
+			{
+				xp -= stat.GetUpgradeCost(level);
+			}
+		}
+		return xp;
 	}
 
 	public void AddXP(int xp)

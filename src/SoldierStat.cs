@@ -75,8 +75,13 @@ public class SoldierStat : MonoBehaviour
 
 	public int GetUpgradeCost()
 	{
-		// The curve is sampled at the current level, so the cost is for moving to the next level.
-		int cost = (int)m_xpToUpgrade.Evaluate((int)m_level);
+		return GetUpgradeCost(m_level);
+	}
+
+	public int GetUpgradeCost(int level)
+	{
+		// The curve is sampled at the given level, so the cost is for moving to the next level.
+		int cost = (int)m_xpToUpgrade.Evaluate(level);
 		// Integer divide then multiply rounds down to a multiple of 500, so 1740 becomes 1500 and
 		// anything under 500 becomes 0.
 		cost /= 500;

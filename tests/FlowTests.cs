@@ -73,6 +73,21 @@ public class FlowTests
 	}
 
 	[Fact]
+	public void ANewGameStartsTheStageClockAtZeroShowsThePauseButtonAndEscapeTakesAPushedScreenBack()
+	{
+		Boot();
+		TimeData.Instance().m_timePassed = 3600f;
+		Program.Find("TitleScreen15/TitleScreen").SendMessage("OnStartClicked");
+		World.RunFrames(80);
+		Assert.InRange(TimeData.Instance().GetTimePassed(), 1f, 80f / 30f);
+		Assert.NotNull(Program.Find("Frontend/OverlayPause/PauseButton"));
+		Program.Find("Frontend/RosterScreen/List/Soldier 1").SendMessage("OnTrainingClicked");
+		Host.PressKey(KeyCode.Escape);
+		Host.RunFrame();
+		Assert.True(FrontEndStateController.Instance().IsAtScreen("RosterScreen"));
+	}
+
+	[Fact]
 	public void LocalisedTipsCycleInOrderWrapAndSkipATipWithNoTranslation()
 	{
 		Boot();

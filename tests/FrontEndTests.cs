@@ -63,19 +63,16 @@ public class FrontEndTests
 	}
 
 	[Fact]
-	public void TheFrontEndOpensOnTheRosterScreenWhoseConfirmLeadsToTheMissionScreen()
+	public void TheFrontEndOpensOnTheRosterScreenWhoseConfirmLeadsToTheMissionScreenWhoseLaunchLoadsTheMission()
 	{
-		World.Reset();
-		Scenes.Register();
-		SceneManager.LoadScene("Boot");
-		World.RunFrames(10);
-		Program.Find("TitleScreen15/TitleScreen").SendMessage("OnStartClicked");
-		World.RunFrames(80);
+		World.NewGame();
 		Assert.True(FrontEndStateController.Instance().IsAtScreen("RosterScreen"));
 		Program.Find("Frontend/RosterScreen").SendMessage("OnConfirmClicked");
 		Assert.True(FrontEndStateController.Instance().IsAtScreen("MissionScreen"));
-		Assert.NotNull(Program.Find("Frontend/MissionScreen"));
 		Assert.Null(Program.Find("Frontend/RosterScreen"));
+		Program.Find("Frontend/MissionScreen").SendMessage("OnLaunchClicked");
+		World.RunFrames(80);
+		Assert.Contains("Scene loaded: LoadLevel", Host.Log);
 		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Error:"));
 	}
 

@@ -130,7 +130,7 @@ public class MissionTests
 			}
 		}
 		Assert.Equal(new[] { "ExterminationResults FAILED", "RewardsPanel 105,5,6,GunTurretL2Tower", "SoldierResultsPanel ", "Continue" }, shown);
-		Assert.Equal(3, SoldierRoster.Instance().m_soldiers.Count);
+		Assert.Equal(6, SoldierRoster.Instance().m_soldiers.Count);
 		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Error:"));
 	}
 
@@ -161,13 +161,13 @@ public class MissionTests
 		Assert.True(continueButton.gameObject.activeSelf);
 		Assert.Equal(50L, PlayerData15.Instance().GetPoints());
 		string[] shown = screen.GetComponentInChildren<ListWidget>().GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
-		Assert.Equal(new[] { "Soldier 1", "50%", "30", "Soldier 2", "KIA", "20" }, shown);
+		Assert.Equal(new[] { "Soldier 4", "50%", "30", "Soldier 5", "KIA", "20" }, shown);
 		int researchPoints = PlayerData15.Instance().GetNumResearchPoints();
 		screen.SendMessage("OnContinueClicked");
 		Assert.False(continueButton.enabled);
 		Assert.Equal(researchPoints + 5, PlayerData15.Instance().GetNumResearchPoints());
-		Assert.Equal(new[] { soldiers[0] }, SoldierRoster.Instance().m_soldiers);
-		Assert.Equal(30, soldiers[0].m_xp);
+		Assert.Equal(soldiers.Take(4), SoldierRoster.Instance().m_soldiers);
+		Assert.Equal(30, soldiers[3].m_xp);
 		World.RunFrames(80);
 		Assert.NotNull(FrontEndStateController.Instance());
 		Assert.Equal(FlowController.eState.FRONTEND, FlowController.Instance().GetState());

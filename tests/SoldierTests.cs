@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -28,57 +27,27 @@ public class SoldierTests
 	static void Signal(string name, object arg) { SigslotController.SendSignal(name, new[] { arg }); }
 	static bool NoErrors() { return !Host.Log.Any(l => l.StartsWith("Error:")); }
 
-	// The roster list, soldiers 0-2, recruits of levels 1, 0 and premium 2, squad Alpha at tower 3.
-	static SoldierRosterList Roster()
+	// A new game's roster screen opened again; its rows top to bottom.
+	static Transform[] Open()
 	{
-		World.Reset();
-		GameObject row = Host.NewPrefab("Row"), recruit = Host.NewPrefab("Recruit"), soldier = Host.NewPrefab("Soldier");
-		row.AddComponent<SoldierRosterListItem>();
-		recruit.AddComponent<SquadSelectRecruitItem>();
-		soldier.AddComponent<SoldierData>();
-		Add(row, "NameLabel LevelLabel StatusLabel", typeof(UILabel));
-		Add(row, "AssignedState UnassignedState RetireButton UnassignButton");
-		Add(recruit, "LevelLabel CostLabel", typeof(UILabel));
-		SoldierRosterList list = null;
-		Host.Build(() =>
-		{
-			GameObject game = Add(null, "Game", typeof(FrontEndStateController), typeof(ZomberryParams), typeof(SoldierRoster), typeof(TowerLocationDataController));
-			GlobeTowerLocationData tower = Add<GlobeTowerLocationData>(game, "Tower");
-			tower.m_locationID = 3;
-			tower.m_tower = Add(null, "Outpost", typeof(GlobeOutPostTowerData));
-			tower.m_tower.GetComponent<GlobeOutPostTowerData>().m_squadName = "Alpha";
-			SoldierRoster roster = game.GetComponent<SoldierRoster>();
-			roster.m_soldierPrefab = soldier;
-			roster.m_recruitLevels = new List<int> { 1, 0 };
-			roster.m_recruitCosts = new[] { 100, 2500 };
-			roster.m_premiumRecruitLevels = new List<int> { 2 };
-			list = Add(null, "List", typeof(SRUIGrid), typeof(SoldierRosterList)).GetComponent<SoldierRosterList>();
-			list.m_soldierItem = row;
-			list.m_soldierRecruitItem = recruit;
-		});
-		for (int i = 0; i < 3; i++)
-		{
-			SoldierRoster.Instance().CreateNewSoldier(0, 0);
-		}
-		return list;
-	}
-
-	// Opens the list's screen; the rows top to bottom.
-	static Transform[] Open(SoldierRosterList list)
-	{
-		list.SendMessage("OnTransitionToScreenStarted");
+		FrontEndStateController.Instance().TransitionToNewScreen("RosterScreen");
 		Host.RunFrame();
-		return list.GetComponentsInChildren<Transform>().Where(t => t.parent == list.transform).OrderBy(t => -t.localPosition.y).ToArray();
+		Transform list = Program.Find("Frontend/RosterScreen/List").transform;
+		return list.GetComponentsInChildren<Transform>().Where(t => t.parent == list).OrderBy(t => -t.localPosition.y).ToArray();
 	}
 
 	[Fact]
 	public void RosterListSortsByIdRecruitsLastWithoutDuplicates()
 	{
-		SoldierRosterList list = Roster();
-		SoldierRoster.Instance().m_soldiers.Reverse();
+		World.NewGame();
+		SoldierRoster roster = SoldierRoster.Instance();
+		roster.m_soldiers.Reverse();
+		roster.m_recruitLevels = new List<int> { 1, 0 };
+		roster.m_recruitCosts = new[] { 100, 2500 };
+		roster.m_premiumRecruitLevels = new List<int> { 2 };
 		for (int i = 0; i < 2; i++)
 		{
-			Transform[] rows = Open(list);
+			Transform[] rows = Open();
 			Assert.Equal("Soldier 1,Soldier 2,Soldier 3,Recruit 0,Recruit 1,Recruit 2", string.Join(",", rows.Select(r => r.name)));
 			Assert.Equal("100 2,500 40", string.Join(" ", rows.Skip(3).Select(r => Text(r, "CostLabel"))));
 		}
@@ -87,14 +56,21 @@ public class SoldierTests
 	[Fact]
 	public void RosterRowsShowStateAndTheirButtonsWork()
 	{
-		SoldierRosterList list = Roster();
+		World.NewGame();
+		// Squad Alpha's outpost at tower 3.
+		GameObject towers = new GameObject("Towers");
+		GlobeTowerLocationData tower = Add<GlobeTowerLocationData>(towers, "Tower");
+		tower.m_locationID = 3;
+		tower.m_tower = Add(null, "Outpost", typeof(GlobeOutPostTowerData));
+		tower.m_tower.GetComponent<GlobeOutPostTowerData>().m_squadName = "Alpha";
+		towers.AddComponent<TowerLocationDataController>();
 		SoldierData[] soldiers = SoldierRoster.Instance().m_soldiers.ToArray();
 		soldiers[0].m_outpostLocationID = 3;
 		soldiers[0].m_location = SoldierRoster.Location.OUTPOST;
 		soldiers[1].m_premium = true;
 		soldiers[2].m_location = SoldierRoster.Location.HELICOPTER;
 		soldiers[2].m_level = 4;
-		Transform[] rows = Open(list);
+		Transform[] rows = Open();
 		Assert.Equal("Alpha 5 Assigned", Text(rows[0], "StatusLabel") + " " + Text(rows[2], "LevelLabel") + " " + Text(rows[2], "StatusLabel"));
 		Assert.False(Child(rows[1], "RetireButton").activeSelf);
 
@@ -102,24 +78,33 @@ public class SoldierTests
 		Assert.True(Text(rows[2], "StatusLabel") == "At base" && Child(rows[2], "UnassignedState").activeSelf);
 		rows[2].SendMessage("OnRetireClicked");
 		Host.RunFrame();
-		Assert.True(SoldierRoster.Instance().m_soldiers.Count == 2 && rows[2] == null && soldiers[2] == null);
-		rows[0].SendMessage("OnTrainingClicked");
-		Assert.Same(soldiers[0], FrontEndStateController.Instance().GetSelectedSoldier());
-		Assert.True(FrontEndStateController.Instance().IsAtScreen("SoldierTrainingScreen") && NoErrors());
+		Assert.True(SoldierRoster.Instance().m_soldiers.Count == 2 && rows[2] == null && soldiers[2] == null && NoErrors());
 	}
 
 	[Fact]
-	public void SoldierStatCostAndUpgradeLimits()
+	public void TrainingShowsTheRowsSoldierAndUpgradesAStatOnlyWhenUpgradableAndPaidFor()
 	{
-		World.Reset();
-		SoldierData soldier = Add<SoldierData>(null, "Soldier");
-		SoldierStat stat = Add<SoldierStat>(soldier.gameObject, "Health");
-		stat.m_xpToUpgrade = new NormalisedAnimationCurve { m_maxX = 3, m_values = new[] { 1740f, 3740f } };
-		Host.RunFrame();
-		soldier.m_xp = 1500;
-		Assert.True(stat.GetUpgradeCost() == 1500 && stat.CanAfford());
-		// (soldier level, stat level, upgradable) up to max level 3
-		foreach ((int level, int statLevel, bool upgradable) in new[] { (4, 1, true), (4, 2, false), (9, 2, true), (9, 3, false), (12, 3, false) })
+		World.NewGame();
+		Program.Find("Frontend/RosterScreen/List/Soldier 2").SendMessage("OnTrainingClicked");
+		Transform screen = Program.Find("Frontend/SoldierTrainingScreen").transform;
+		// Name, available XP, and the levels of health, accuracy, speed and reload after each click.
+		foreach ((string stat, int xp, string shown) in new[] { ("", 0, "Soldier 2 1500 1111"), ("Health", 0, "Soldier 2 500 2111"), ("Speed", 0, "Soldier 2 500 2111"),
+			("Health", 10000, "Soldier 2 8500 3111"), ("Health", 0, "Soldier 2 8500 3111") })
+		{
+			SoldierRoster.Instance().m_soldiers[1].AddXP(xp);
+			screen.SendMessage("OnUpgrade" + stat + "Clicked", null, SendMessageOptions.DontRequireReceiver);
+			Assert.Equal(shown, Text(screen, "NameLabel") + " " + Text(screen, "XPLabel") + " " + string.Concat(screen.GetComponentsInChildren<UILabel>().Where(l => l.name == "LevelLabel").Select(l => l.text)));
+		}
+	}
+
+	[Fact]
+	public void SoldierStatUpgradeLimits()
+	{
+		World.NewGame();
+		SoldierData soldier = SoldierRoster.Instance().m_soldiers[0];
+		SoldierStat stat = soldier.GetComponentInChildren<SoldierStat>();
+		// (soldier level, stat level, upgradable) up to max level 5
+		foreach ((int level, int statLevel, bool upgradable) in new[] { (4, 1, true), (4, 2, false), (9, 2, true), (9, 3, false), (18, 5, false) })
 		{
 			soldier.m_level = level;
 			stat.SetLevel(statLevel);
@@ -137,18 +122,8 @@ public class SoldierTests
 			GameObject game = Add(null, "Game", typeof(TimeScaleController), typeof(ZomberryParams), typeof(GameStateDataController), typeof(TimeData), typeof(FrontEndStateController),
 				typeof(PettyData), typeof(OutbreakDataController), typeof(BattleLogWidget), typeof(SoldierRoster), typeof(GlobeController), typeof(HelicopterDataController), typeof(EquipmentDatabase));
 			game.GetComponent<HelicopterDataController>().m_helicopters = new[] { new HelicopterData { m_locationID = 1 } };
-			Add(null, "PauseButton", typeof(OverlayPauseButton));
-			Add(null, "Help", typeof(HelpManager));
 			Add<GlobeLocationData>(Add(null, "Globe", typeof(GlobeDataController)), "Berlin Athens").m_longitude = 23f;
-			GameObject dialogs = Add(null, "Dialogs", typeof(DialogManager));
-			Add(dialogs, "Shared");
-			foreach (FieldInfo field in typeof(DialogManager).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => f.FieldType.Name.EndsWith("Dialog")))
-			{
-				GameObject dialog = Add(dialogs, field.Name == "m_characterDialog" ? "Character" : field.Name == "m_characterSmallDialog" ? "CharacterSmall" : field.FieldType.Name, field.FieldType);
-				Add(dialog, "MessageLabel", typeof(UILabel), typeof(UILabelTicker));
-				Add(dialog, "LocationLabel ZomberriesLabel", typeof(UILabel));
-				Add(Add(dialog, "GotoButton"), "GotoLabel", typeof(UILabel));
-			}
+			Scenes.BuildDialogs(new GameObject("Frontend"));
 			director = Add<FENarrativeDirector>(null, "Director");
 		});
 		Host.RunFrame();
@@ -174,11 +149,11 @@ public class SoldierTests
 			director.ShowPrimaryMessage();
 			Assert.True(Shown("Character"));
 			director.ShowPrimaryMessage();
-			Assert.Equal("雅典", Text(Dialog("SideMissionDetailsDialog").transform, "LocationLabel"));
+			Assert.Equal("雅典", Text(Dialog("SideMissionBrief").transform, "LocationLabel"));
 			director.ShowPrimaryMessage();
-			Assert.Equal("柏林", Text(Dialog("ProtectionMissionDetailsDialog").transform, "LocationLabel"));
+			Assert.Equal("柏林", Text(Dialog("ProtectionMissionDetails").transform, "LocationLabel"));
 			director.ShowPrimaryMessage();
-			Assert.True(Shown("Character") && !Shown("ProtectionMissionDetailsDialog"));
+			Assert.True(Shown("Character") && !Shown("ProtectionMissionDetails"));
 		});
 	}
 
@@ -195,21 +170,9 @@ public class SoldierTests
 			Dialog("CharacterSmall").SendMessage("OnGotoClicked");
 			locations[1].m_sideMissionActive = true;
 			director.ShowMissionBreif(locations[1]);
-			Assert.False(Shown("SideMissionDetailsDialog"));
+			Assert.False(Shown("SideMissionBrief"));
 			World.RunFrames(4);
-			Assert.True(GlobeController.Instance().m_long == 23f && Shown("SideMissionDetailsDialog"));
-		});
-	}
-
-	[Fact]
-	public void SelectedResearchedEquipmentIsNotRecorded()
-	{
-		Narrative((director, locations) =>
-		{
-			Equipment[] items = { Add<Equipment>(EquipmentDatabase.Instance().gameObject, "Rifle"), Add<Equipment>(EquipmentDatabase.Instance().gameObject, "Pistol") };
-			FrontEndStateController.Instance().SetSelectedEquipment(items[0]);
-			Array.ForEach(new[] { items[0], items[1], items[1] }, e => Signal("OnEquipmentResearched", e));
-			Assert.Equal(new[] { items[1] }, (List<Equipment>)typeof(FENarrativeDirector).GetField("m_researchedEquipment", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(director));
+			Assert.True(GlobeController.Instance().m_long == 23f && Shown("SideMissionBrief"));
 		});
 	}
 

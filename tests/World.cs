@@ -13,6 +13,17 @@ static class World
 		Host.Reset(Directory.CreateTempSubdirectory("game-test").FullName);
 	}
 
+	/// <summary>The example's game from its boot to the front end of a new game.</summary>
+	public static void NewGame()
+	{
+		Reset();
+		Scenes.Register();
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Boot");
+		RunFrames(10);
+		Program.Find("TitleScreen15/TitleScreen").SendMessage("OnStartClicked");
+		RunFrames(80);
+	}
+
 	public static void RunFrames(int count)
 	{
 		for (int i = 0; i < count; i++)
