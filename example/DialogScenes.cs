@@ -1,4 +1,5 @@
 using UnityEngine;
+using P = Purchases.eProduct;
 
 /// <summary>
 /// The front end's dialogs as DialogManager and the dialog scripts find them: each dialog a child of
@@ -7,11 +8,23 @@ using UnityEngine;
 /// </summary>
 static partial class Scenes
 {
-	/// <summary>The costs the gold dialogs read in Awake and the inventory the quit waits on (game data).</summary>
+	/// <summary>
+	/// The costs the gold dialogs read in Awake, the inventory the quit waits on and the store's products
+	/// (game data): pack sizes, gold prices, bonuses and the special item's days.
+	/// </summary>
 	internal static void BuildDialogData(GameObject data)
 	{
 		data.AddComponent<ZomberryParams>();
 		data.AddComponent<PlayerInventory>();
+		data.AddComponent<Purchases>();
+		InAppPurchaseParams.ProductParams[] products = data.AddComponent<InAppPurchaseParams>().m_products;
+		foreach (var (product, amount, goldCost, extra) in new[] { (P.GOLD_PACK_1, 100, 0, 0f), (P.GOLD_PACK_2, 600, 0, 0f), (P.GOLD_PACK_3, 1200, 0, 0.25f),
+			(P.GOLD_PACK_4, 1900, 0, 0.004f), (P.RESEARCH_PACK_1, 10, 10, 0f), (P.RESEARCH_PACK_2, 80, 40, 0f) })
+		{
+			products[(int)product] = new InAppPurchaseParams.ProductParams { m_goldInPack = amount, m_researchPointsInPack = amount, m_goldCost = goldCost, m_extraPercentageFree = extra };
+		}
+		products[(int)P.GOLD_PACK_2].m_mostPopular = true;
+		products[(int)P.SPECIAL_ITEM_1] = new InAppPurchaseParams.ProductParams { m_expiryInDays = 7f };
 	}
 
 	internal static void BuildDialogs(GameObject frontEnd)
@@ -43,8 +56,36 @@ static partial class Scenes
 		Dialog<MetaGameTutorialWidget>(frontEnd, "Tutorial", "TutorialPanel").transform.Find("TutorialPanel").gameObject.SetActive(false);
 		GameObject currency = Child(frontEnd, "GameCurrency");
 		currency.AddComponent<GameCurrencyController>();
-		Child(currency, "PurchasePanel");
+		BuildStore(Child(currency, "PurchasePanel"));
 		Child(currency, "SuccessDialog");
+	}
+
+	/// <summary>The store's widgets in their grid, each named by its product; a widget's button sends OnBuyClicked to it.</summary>
+	static void BuildStore(GameObject panel)
+	{
+		GameObject grid = Child(panel, "Grid");
+		grid.AddComponent<SRUIGrid>().repositionNow = true;
+		IAPSpecialItemWidget item = Pack(grid, P.SPECIAL_ITEM_1).AddComponent<IAPSpecialItemWidget>();
+		item.m_productID = P.SPECIAL_ITEM_1;
+		item.m_itemName = "Shotgun";
+		foreach (P product in new[] { P.GOLD_PACK_1, P.GOLD_PACK_2, P.GOLD_PACK_3, P.GOLD_PACK_4 })
+		{
+			Pack(grid, product).AddComponent<IAPZomberriesWidget>().m_productID = product;
+		}
+		foreach (P product in new[] { P.RESEARCH_PACK_1, P.RESEARCH_PACK_2 })
+		{
+			Pack(grid, product).AddComponent<IAPResearchPointsWidget>().m_productID = product;
+		}
+	}
+
+	static GameObject Pack(GameObject grid, P product)
+	{
+		GameObject pack = Dialog<IAPPurchaseWidget>(grid, product.ToString(), "Price", "Title", "Button", "GoldCost");
+		pack.GetComponent<IAPPurchaseWidget>().m_productID = product;
+		Child(pack, "Sticker_MostPopular");
+		Widget(Child(pack, "Sticker"), "AmountLabel");
+		Widget(Child(pack, "Sticker_SpecialOffer"), "AmountLabel", "SmallAmountLabel");
+		return pack;
 	}
 
 	/// <summary>A child holding the script, with a child holding a label for each name.</summary>

@@ -36,7 +36,8 @@ static partial class Scenes
 		game.AddComponent<AtlasSwitcher>();
 		game.AddComponent<ProfileManager>();
 		game.AddComponent<BackController>();
-		Child(game, "LoadingScreen").AddComponent<LoadingScreen15>().m_widgetPrefab = LoadingWidget();
+		game.AddComponent<NotificationManager>();
+		LoadingScreen(Child(game, "LoadingScreen").AddComponent<LoadingScreen15>());
 		GameObject profile = Child(game, "Profile");
 		profile.AddComponent<PersistantGameObject>();
 		Child(profile, "PettyData").AddComponent<PettyData>();
@@ -50,16 +51,17 @@ static partial class Scenes
 		new GameObject("Boot").AddComponent<GameBoot>();
 	}
 
-	static GameObject LoadingWidget()
+	/// <summary>The loading screen's widget and its tips (keys of the language file).</summary>
+	static void LoadingScreen(LoadingScreen15 screen)
 	{
-		GameObject widget = Host.NewPrefab("LoadingWidget");
+		screen.m_tipLocalizedTextIDs = new[] { "TEXT_Tip_1", "TEXT_Tip_2" };
+		GameObject widget = screen.m_widgetPrefab = Host.NewPrefab("LoadingWidget");
 		Animation fade = widget.AddComponent<Animation>();
 		fade.AddClip(new AnimationClip("MasterFadeIn", 0.5f), "MasterFadeIn");
 		fade.AddClip(new AnimationClip("MasterFadeOut", 0.5f), "MasterFadeOut");
 		GameObject tip = Child(widget, "MainTipText");
 		tip.AddComponent<UILabel>();
 		tip.AddComponent<UILabelTicker>();
-		return widget;
 	}
 
 	static void BuildExtractionData()
@@ -71,6 +73,11 @@ static partial class Scenes
 		data.AddComponent<PlayerLocationData>();
 		BuildMissionData(data);
 		BuildDialogData(data);
+		// The equipment the missions unlock and the store sells.
+		GameObject equipment = Child(data, "Equipment");
+		equipment.AddComponent<EquipmentDatabase>();
+		Child(equipment, "GunTurretL2Tower").AddComponent<Equipment>();
+		Child(equipment, "Shotgun").AddComponent<Equipment>();
 	}
 
 	static void BuildTitleScreen()

@@ -98,6 +98,11 @@ public class Purchases : MonoBehaviour
 	{
 		InAppPurchaseParams param = InAppPurchaseParams.Instance();
 		float extra = param.GetExtraPercentageFree(product);
+		if ((int)(extra * 100f) <= 0)
+		{
+			// The widget shows no bonus under one whole percent, so none is given.
+			extra = 0f;
+		}
 		if (IsGoldPack(product))
 		{
 			int gold = param.GetGoldInPack(product);

@@ -237,6 +237,6 @@ public class DialogTests
 		Assert.False(g_dialogs.IsShowing());
 		escape();
 		Assert.Equal("ConfirmQuit+Shared", Showing());
-		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Error:") && !l.Contains("OnInit"));
+		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Error:"));
 	}
 }

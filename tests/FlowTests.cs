@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>The game's start and scene flow, in the example's scenes.</summary>
 public class FlowTests
 {
-	static void Boot()
+	internal static void Boot()
 	{
 		World.Reset();
 		Scenes.Register();
@@ -22,6 +22,11 @@ public class FlowTests
 	static int LoadingWidgets()
 	{
 		return LoadingScreen15.Instance().GetComponentsInChildren<Animation>().Length;
+	}
+
+	static string Tip()
+	{
+		return GameObjectUtils.GetChildComponent<UILabel>(LoadingScreen15.Instance().transform, "MainTipText").text;
 	}
 
 	[Fact]
@@ -45,8 +50,10 @@ public class FlowTests
 		Assert.True(UICamera.ignoreInput);
 		FlowController.Instance().LoadFrontEnd();
 		Assert.Equal(1, LoadingWidgets());
+		World.RunFrames(5);
+		Assert.Equal("保持移动", Tip());
 
-		World.RunFrames(80);
+		World.RunFrames(75);
 		Assert.True(PlayerPrefs.HasKey("Profile"));
 		Assert.Equal(new[] { "EmptyScene", "Globe", "Frontend15" }, ScenesLoaded().Skip(4));
 		Assert.Equal(new Vector3(30f, 40f, 2f), new Vector3(GlobeController.Instance().GetLong(), GlobeController.Instance().GetLat(), GlobeController.Instance().GetZoomScale()));
@@ -83,7 +90,7 @@ public class FlowTests
 		{
 			LoadingScreen15.Instance().Show(null);
 			World.RunFrames(5);
-			Assert.Equal(expected, GameObjectUtils.GetChildComponent<UILabel>(LoadingScreen15.Instance().transform, "MainTipText").text);
+			Assert.Equal(expected, Tip());
 			LoadingScreen15.Instance().Hide();
 			World.RunFrames(30);
 		}

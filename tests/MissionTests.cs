@@ -19,7 +19,7 @@ public class MissionTests
 		return GameObjectUtils.GetChildComponent<T>(root.transform, name);
 	}
 
-	/// <summary>Boots, ends a mission with two soldiers (one killed) and research points to win, opens the results.</summary>
+	/// <summary>Boots, ends a mission with two soldiers (one killed), research points and an unlock to win, opens the results.</summary>
 	static ResultsScreen15 OpenResults(ModeResults mode)
 	{
 		World.Reset();
@@ -29,7 +29,7 @@ public class MissionTests
 		CurrentMissionResults.Instance().MissionFinished(mode, true);
 		CurrentMissionResults.Instance().AddSoldierResult(SoldierRoster.Instance().CreateNewSoldier(0, 0), 0.5f, 30, 0);
 		CurrentMissionResults.Instance().AddSoldierResult(SoldierRoster.Instance().CreateNewSoldier(0, 0), -1f, 20, 0);
-		CurrentMissionSetup.Instance().Init(1, 2, eLocale.CITY, eMode.RESCUE, eTimeOfDay.DAY, new MissionRewards { m_researchPoints = 10 }, 1f, null, null);
+		CurrentMissionSetup.Instance().Init(1, 2, eLocale.CITY, eMode.RESCUE, eTimeOfDay.DAY, new MissionRewards { m_researchPoints = 10, m_equipmentUnlock = "GunTurretL2Tower" }, 1f, null, null);
 		FlowController.Instance().LoadResultsScreen();
 		ResultsScreen15 screen = null;
 		for (int i = 0; i < 30 && screen == null; i++)
@@ -168,6 +168,7 @@ public class MissionTests
 		Assert.Equal(researchPoints + 5, PlayerData15.Instance().GetNumResearchPoints());
 		Assert.Equal(new[] { soldiers[0] }, SoldierRoster.Instance().m_soldiers);
 		Assert.Equal(30, soldiers[0].m_xp);
+		Assert.True(EquipmentDatabase.Instance().IsOwned("GunTurretL2Tower"));
 		World.RunFrames(80);
 		Assert.NotNull(FrontEndStateController.Instance());
 		Assert.Equal(FlowController.eState.FRONTEND, FlowController.Instance().GetState());

@@ -222,15 +222,11 @@ public class SoldierTests
 	[Fact]
 	public void NotificationsScheduledOnPauseOrQuitAndCancelledOnResume()
 	{
-		World.Reset();
-		Host.Build(() =>
-		{
-			// A time bar two of four 30-minute segments short, a weapon and a role researched in an hour.
-			GameObject game = Add(null, "Game", typeof(ProfileManager), typeof(TimeData), typeof(PlayerData15), typeof(EquipmentDatabase), typeof(NotificationManager));
-			game.GetComponent<TimeData>().m_accelerationBar = 0.5f;
-			double hour = CurrentTime.GetCurrentTimeInSeconds() + 3600;
-			game.GetComponent<EquipmentDatabase>().m_researchables = new List<Researchable> { new Researchable { m_isEquipment = true, m_finishTime = hour }, new Researchable { m_finishTime = hour } };
-		});
+		FlowTests.Boot();
+		// A time bar two of four 30-minute segments short, a weapon and a role researched in an hour.
+		TimeData.Instance().m_accelerationBar = 0.5f;
+		double hour = CurrentTime.GetCurrentTimeInSeconds() + 3600;
+		EquipmentDatabase.Instance().m_researchables = new List<Researchable> { new Researchable { m_isEquipment = true, m_finishTime = hour }, new Researchable { m_finishTime = hour } };
 		PlayerData15.Instance().AwardBoost(PlayerData15.eBoostType.XP, 0.5f, 3f / 24f);
 		PlayerData15.Instance().AwardBoost(PlayerData15.eBoostType.XP, 0.5f, 70f / 1440f);
 		Host.SetApplicationPaused(true);
