@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 static partial class Scenes
 {
-	/// <summary>The mission being played, its results and the soldiers.</summary>
+	/// <summary>The mission being played and its results.</summary>
 	static void BuildMissionData(GameObject data)
 	{
 		GameObject missions = Child(data, "Missions");
@@ -18,9 +18,6 @@ static partial class Scenes
 		{
 			Child(missions, mode.ToString()).AddComponent<MissionSpec>().m_mode = mode;
 		}
-		GameObject soldier = Host.NewPrefab("Soldier");
-		soldier.AddComponent<SoldierData>();
-		Child(data, "Soldiers").AddComponent<SoldierRoster>().m_soldierPrefab = soldier;
 	}
 
 	static void BuildResultsScreen()

@@ -41,6 +41,9 @@ static partial class Scenes
 		profile.AddComponent<PersistantGameObject>();
 		Child(profile, "PettyData").AddComponent<PettyData>();
 		Child(profile, "PlayerData").AddComponent<PlayerData15>();
+		GameObject soldier = Host.NewPrefab("Soldier");
+		soldier.AddComponent<SoldierData>();
+		Child(profile, "Soldiers").AddComponent<SoldierRoster>().m_soldierPrefab = soldier;
 		GameObject audio = Child(game, "Audio");
 		audio.AddComponent<PlayerPreferences>();
 		audio.AddComponent<AudioManager>();

@@ -35,6 +35,25 @@ public class ProfileManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Once every persistent object is awake and before the first save: each reads back its saved entry;
+	/// one without an entry starts as a new profile does.
+	/// </summary>
+	private void Start()
+	{
+		foreach (PersistantGameObject persistent in FindObjectsOfType(typeof(PersistantGameObject)))
+		{
+			if (PlayerPrefs.HasKey(persistent.name))
+			{
+				persistent.Read();
+			}
+			else
+			{
+				GameObjectUtils.SendMessageToChildren(persistent.transform, "OnResetProfile", null, true);
+			}
+		}
+	}
+
 	private static string NameKey(int slot)
 	{
 		return "Profile" + slot + "Name";

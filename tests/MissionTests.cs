@@ -111,6 +111,7 @@ public class MissionTests
 	{
 		World.Reset();
 		Scenes.Register();
+		SceneManager.LoadScene("Boot");	// its objects only: the results screen loads next, before the boot starts
 		SceneManager.LoadScene("ResultsScreen15");
 		List<string> shown = new List<string>();
 		string last = null;

@@ -1,5 +1,7 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class SavingTests
@@ -118,6 +120,72 @@ public class SavingTests
 			manager.Save(false, false);
 			Assert.Equal(corrupt, PlayerPrefs.GetString("Profile"));	// the unread profile is not overwritten
 		}
+	}
+
+	// Starts the example's game in the world's data folder, as the program does; a second call is the next run.
+	static PlayerData15 Start()
+	{
+		Host.Reset(Path.GetDirectoryName(Application.dataPath));
+		Scenes.Register();
+		SceneManager.LoadScene("Boot");
+		World.RunFrames(10);
+		Assert.DoesNotContain(Host.Log, line => line.StartsWith("Error:"));
+		return PlayerData15.Instance();
+	}
+
+	// As the example's scripted run: to the front end, then the back key and yes in the quit dialog.
+	static void Quit()
+	{
+		Program.Find("TitleScreen15/TitleScreen").SendMessage("OnStartClicked");
+		World.RunFrames(80);
+		Host.PressKey(KeyCode.Escape);
+		World.RunFrames(10);
+		Program.Find("Frontend/Dialogs/ConfirmQuit").SendMessage("OnYesClicked");
+		World.RunFrames(5);
+		Assert.True(Host.HasQuit);
+	}
+
+	[Fact]
+	public void FirstRunStartsANewProfile()
+	{
+		World.Reset();
+		PlayerData15 player = Start();
+		Assert.Equal(new[] { 5, 1 }, new[] { player.GetNumResearchPoints(), player.GetNumHealthPacks() });
+	}
+
+	[Fact]
+	public void TheNextRunReadsBackWhatTheLastSaved()
+	{
+		World.Reset();
+		PlayerData15 player = Start();
+		player.AdjustZomberries(30);
+		player.AddHealthPacks(2);
+		Quit();
+		player = Start();
+		Assert.Equal(new[] { 5, 30, 3 }, new[] { player.GetNumResearchPoints(), player.GetNumZomberries(), player.GetNumHealthPacks() });
+	}
+
+	[Fact]
+	public void RecruitsComeBackAndNoIDIsGivenTwice()
+	{
+		World.Reset();
+		Start();
+		SoldierRoster roster = SoldierRoster.Instance();
+		SoldierData kept = roster.CreateNewSoldier(2, 700), killed = roster.CreateNewSoldier(0, 0);
+		int count = roster.m_soldiers.Count;
+		SoldierStat[] stats = kept.GetComponentsInChildren<SoldierStat>(true);
+		foreach (SoldierStat stat in stats)
+		{
+			stat.SetLevel(2);
+		}
+		roster.SoldierKilled(killed);
+		Quit();
+		Start();
+		roster = SoldierRoster.Instance();
+		SoldierData soldier = roster.m_soldiers.Single(s => s.GetID() == kept.GetID());
+		Assert.Equal(new object[] { count - 1, "Soldier" + kept.GetID(), kept.GetName(), 2, 700 }, new object[] { roster.m_soldiers.Count, soldier.name, soldier.GetName(), soldier.GetLevel(), soldier.m_xp });
+		Assert.Equal(stats.Length, soldier.GetComponentsInChildren<SoldierStat>(true).Count(s => s.GetLevel() == 2));
+		Assert.Equal(killed.GetID() + 1, roster.CreateNewSoldier(0, 0).GetID());
 	}
 
 	static ProfileWidget Widget(int slot)

@@ -38,7 +38,7 @@ namespace UnityEngine
 
 		public static bool HasQuit { get { return Application.g_quit; } }
 
-		/// <summary>Starts afresh (the objects of before count as destroyed): no objects, scenes, assets, prefs or time; dataPath and persistentDataPath under the folder.</summary>
+		/// <summary>Starts afresh (the objects of before count as destroyed): no objects, scenes, assets or time; dataPath and persistentDataPath under the folder, the prefs saved there.</summary>
 		public static void Reset(string dataFolder)
 		{
 			foreach (GameObject go in g_objects)
@@ -60,9 +60,9 @@ namespace UnityEngine
 			g_deferred.Clear();
 			Log.Clear();
 			GuiLabels.Clear();
-			PlayerPrefs.g_prefs.Clear();
 			Time.Reset();
 			Application.Reset(Path.GetFullPath(dataFolder));
+			PlayerPrefs.Load();
 		}
 
 		public static bool IsEditor { set { Application.g_isEditor = value; } }

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -69,6 +70,7 @@ namespace UnityEngine
 			{
 				g_quit = true;
 				Host.OnQuit();
+				PlayerPrefs.Save();
 			}
 		}
 	}
@@ -103,9 +105,25 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return Host.g_keysDown.Contains(key); }
 	}
 
+	/// <summary>Kept on disk as the engine does: PlayerPrefs.json beside Data and Persistent, written by Save and on quit.</summary>
 	public static class PlayerPrefs
 	{
 		internal static Dictionary<string, object> g_prefs = new Dictionary<string, object>();
+		static string FilePath { get { return Path.Combine(Path.GetDirectoryName(Application.dataPath), "PlayerPrefs.json"); } }
+
+		internal static void Load()
+		{
+			g_prefs.Clear();
+			if (File.Exists(FilePath))
+			{
+				foreach (var pair in JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(FilePath)))
+				{
+					g_prefs[pair.Key] = pair.Value.ValueKind == JsonValueKind.Number ? pair.Value.GetInt32() : pair.Value.GetString();
+				}
+			}
+		}
+
+		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(g_prefs)); }
 
 		static T Get<T>(string key, T defaultValue)
 		{
