@@ -42,6 +42,7 @@ static partial class Scenes
 		profile.AddComponent<PersistantGameObject>();
 		Child(profile, "PettyData").AddComponent<PettyData>();
 		Child(profile, "PlayerData").AddComponent<PlayerData15>();
+		BuildSoldiers(Child(profile, "Soldiers").AddComponent<SoldierRoster>());
 		GameObject audio = Child(game, "Audio");
 		audio.AddComponent<PlayerPreferences>();
 		audio.AddComponent<AudioManager>();

@@ -59,7 +59,7 @@ public class StoreTests
 		g_player.AwardIAPZomberries(45);
 		Buy("RESEARCH_PACK_2");
 		Equal(5, g_player.GetNumZomberries());
-		Equal(80, g_player.GetNumResearchPoints());
+		Equal(5 + 80, g_player.GetNumResearchPoints());	// a new profile has 5
 		True(Find("SuccessDialog").activeSelf);
 		True(IapMusic());
 		NoErrors();
@@ -75,7 +75,7 @@ public class StoreTests
 		False(Find("RESEARCH_PACK_2/Price").activeSelf);
 		Buy("RESEARCH_PACK_2");
 		Equal(30, g_player.GetNumZomberries());
-		Equal(0, g_player.GetNumResearchPoints());
+		Equal(5, g_player.GetNumResearchPoints());
 		False(Find("SuccessDialog").activeSelf);
 		Program.Find("Frontend/GameCurrency").SendMessage("OnCloseClicked");
 		False(GameCurrencyController.Instance().IsShowing());
@@ -172,10 +172,10 @@ public class StoreTests
 		Boot();
 		g_player.AwardBoost(PlayerData15.eBoostType.RESEARCH_POINTS, 0.25f, 1f);
 		g_player.AwardResearchPoints(3);
-		Equal(3, g_player.GetNumResearchPoints());
+		Equal(5 + 3, g_player.GetNumResearchPoints());
 		g_player.AwardResearchPoints(2);
 		g_player.AwardResearchPoints(3);
-		Equal(10, g_player.GetNumResearchPoints());
+		Equal(5 + 10, g_player.GetNumResearchPoints());
 	}
 
 	[Fact]
