@@ -83,7 +83,7 @@ public class FrontEndTests
 		Scenes.Register();
 		SceneManager.LoadScene("Boot");
 		GameObject logo = null;
-		while (logo == null)
+		for (int i = 0; i < 20 && logo == null; i++)
 		{
 			Host.RunFrame(0.5f);
 			logo = Program.Find("TitleScreen15/CompanyLogo");

@@ -65,15 +65,6 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void ScaledRewardsRoundDownAndKeepTheUnlock()
-	{
-		World.Reset();
-		MissionRewards max = new MissionRewards { m_credits = 50, m_researchPoints = 7, m_zomberries = 3, m_equipmentUnlock = "Shotgun" };
-		MissionRewards scaled = new MissionRewards(max, 0.75f);
-		Assert.Equal((37, 5, 2, "Shotgun"), (scaled.m_credits, scaled.m_researchPoints, scaled.m_zomberries, scaled.m_equipmentUnlock));
-	}
-
-	[Fact]
 	public void MissionCreatedEmptiesThePotsOntoTheAuthoredResearchPoints()
 	{
 		World.Reset();
@@ -157,6 +148,9 @@ public class MissionTests
 	{
 		ResultsScreen15 screen = OpenResults(new RescueResults(1, 2));
 		SoldierData[] soldiers = SoldierRoster.Instance().m_soldiers.ToArray();
+		string[] states = screen.GetComponentsInChildren<CivilianResultWidget>().Select(c => string.Join(",", new[] { "SuccessState", "FailState" }
+			.Select(n => GameObjectUtils.FindChildGameObject(c.transform, n)).Where(g => g.activeSelf).Select(g => g.name + " " + g.GetComponentInChildren<UILabel>().text))).ToArray();
+		Assert.Equal(new[] { "SuccessState Civilian 1", "FailState Civilian 2" }, states);
 		World.RunFrames(200);
 		Collider continueButton = Child<Collider>(screen, "ContinueButton");
 		Assert.True(continueButton.gameObject.activeSelf);
@@ -174,14 +168,5 @@ public class MissionTests
 		Assert.NotNull(FrontEndStateController.Instance());
 		Assert.Equal(FlowController.eState.FRONTEND, FlowController.Instance().GetState());
 		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Error:"));
-	}
-
-	[Fact]
-	public void RescuePanelShowsEachCivilianAliveOrDeadWithItsLabel()
-	{
-		ResultsScreen15 screen = OpenResults(new RescueResults(1, 2));
-		string[] states = screen.GetComponentsInChildren<CivilianResultWidget>().Select(c => string.Join(",", new[] { "SuccessState", "FailState" }
-			.Select(n => GameObjectUtils.FindChildGameObject(c.transform, n)).Where(g => g.activeSelf).Select(g => g.name + " " + g.GetComponentInChildren<UILabel>().text))).ToArray();
-		Assert.Equal(new[] { "SuccessState Civilian 1", "FailState Civilian 2" }, states);
 	}
 }

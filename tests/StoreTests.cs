@@ -103,7 +103,7 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void ExtraFreeStickerCountsTheSurplusOverTheBasePackRate()
+	public void StickersShowTheSurplusOverTheBasePackRateOrTheSpecialOfferInItsPlace()
 	{
 		OpenPanel();
 		Equal("600", Text("GOLD_PACK_2/Button"));
@@ -112,12 +112,6 @@ public class StoreTests
 		// Gold-priced packs compare gold costs, not money prices.
 		Equal("40", Text("RESEARCH_PACK_2/Sticker/AmountLabel"));
 		False(Find("GOLD_PACK_4/Sticker").activeSelf);
-	}
-
-	[Fact]
-	public void SpecialOfferShowsPercentageAndBonusOverTheStandardSticker()
-	{
-		OpenPanel();
 		Equal("25%", Text("GOLD_PACK_3/Sticker_SpecialOffer/AmountLabel"));
 		Equal("300", Text("GOLD_PACK_3/Sticker_SpecialOffer/SmallAmountLabel"));
 		False(Find("GOLD_PACK_3/Sticker").activeSelf);
