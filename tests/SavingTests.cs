@@ -273,6 +273,15 @@ public class SavingTests
 		World.RunFrames(2);
 	}
 
+	// The tweak server's folder, whose version list has the file at version 2.
+	static string Server()
+	{
+		string server = Path.Combine(Application.persistentDataPath, R2TweakFileDownloader.g_serverFolder);
+		Directory.CreateDirectory(server);
+		File.WriteAllText(Path.Combine(server, "versions.txt"), "ZomberryParams = 2\n");
+		return server;
+	}
+
 	[Fact]
 	public void TweaksSavedInTheEditorLoadBackLocally()
 	{
@@ -291,9 +300,7 @@ public class SavingTests
 	{
 		World.Reset();
 		ZomberryParams tweaks = Tweaks();
-		string server = Path.Combine(Application.persistentDataPath, R2TweakFileDownloader.g_serverFolder);
-		Directory.CreateDirectory(server);
-		File.WriteAllText(Path.Combine(server, "versions.txt"), "ZomberryParams = 2\n");
+		Server();
 		GameObject versions = new GameObject("TweakVersions");
 		versions.AddComponent<OnlineTweakFileVersionController>();
 		versions.AddComponent<AmazonS3>();
@@ -311,10 +318,8 @@ public class SavingTests
 	{
 		World.Reset();
 		ZomberryParams tweaks = Tweaks();
-		string server = Path.Combine(Application.persistentDataPath, R2TweakFileDownloader.g_serverFolder);
-		Directory.CreateDirectory(server);
+		string server = Server();
 		File.Copy(SaveInEditor(tweaks, 7, 45), Path.Combine(server, "ZomberryParams.bin"));
-		File.WriteAllText(Path.Combine(server, "versions.txt"), "ZomberryParams = 2\n");
 		OnlineTweakFileVersionController versions = new GameObject("TweakVersions").AddComponent<OnlineTweakFileVersionController>();
 
 		LoadTweaks(tweaks);
