@@ -1,19 +1,10 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>The game's start and scene flow, in the example's scenes.</summary>
 public class FlowTests
 {
-	internal static void Boot()
-	{
-		World.Reset();
-		Scenes.Register();
-		SceneManager.LoadScene("Boot");
-		World.RunFrames(10);
-	}
-
 	static string[] ScenesLoaded()
 	{
 		return Host.Log.Where(l => l.StartsWith("Scene loaded: ")).Select(l => l.Substring(14).Replace(" (additive)", "")).ToArray();
@@ -32,7 +23,7 @@ public class FlowTests
 	[Fact]
 	public void BootLoadsTheTitleScenesInOrder()
 	{
-		Boot();
+		World.Boot();
 		Assert.Equal(new[] { "Boot", "ExtractionData15", "TitleScreen15", "Globe" }, ScenesLoaded());
 		Assert.Equal(FlowController.eState.TITLE_SCREEN, FlowController.Instance().GetState());
 	}
@@ -40,7 +31,7 @@ public class FlowTests
 	[Fact]
 	public void LoadFrontEndShowsTheLoadingScreenSavesAndRestoresTheGlobeView()
 	{
-		Boot();
+		World.Boot();
 		GlobeController titleGlobe = GlobeController.Instance();
 		titleGlobe.SetTarget(30f, 40f, 0f);
 		titleGlobe.SetTargetZoomScale(2f);
@@ -66,7 +57,7 @@ public class FlowTests
 	[Fact]
 	public void LoadMissionStoresTheGlobeViewBeforeItGoes()
 	{
-		Boot();
+		World.Boot();
 		GlobeController.Instance().SetTarget(10f, 20f, 0f);
 		GlobeController.Instance().SetTargetZoomScale(3f);
 		Host.RunFrame();
@@ -82,7 +73,7 @@ public class FlowTests
 	[Fact]
 	public void ANewGameStartsTheStageClockAtZeroShowsThePauseButtonAndEscapeTakesAPushedScreenBack()
 	{
-		Boot();
+		World.Boot();
 		TimeData.Instance().m_timePassed = 3600f;
 		Program.Find("TitleScreen15/TitleScreen").SendMessage("OnStartClicked");
 		World.RunFrames(80);
@@ -97,7 +88,7 @@ public class FlowTests
 	[Fact]
 	public void LocalisedTipsCycleInOrderWrapAndSkipATipWithNoTranslation()
 	{
-		Boot();
+		World.Boot();
 		Localization.instance.languages = new[] { new TextAsset("Tips", System.Text.Encoding.UTF8.GetBytes("TIP_1 = One\nTIP_3 = Three\n")) };
 		Localization.instance.currentLanguage = "Tips";
 		LoadingScreen15.Instance().m_tipLocalizedTextIDs = new[] { "TIP_1", "TIP_2", "TIP_3" };

@@ -22,10 +22,7 @@ public class MissionTests
 	/// <summary>Boots, ends a mission with two soldiers (one killed), research points and an unlock to win, opens the results.</summary>
 	static ResultsScreen15 OpenResults(ModeResults mode)
 	{
-		World.Reset();
-		Scenes.Register();
-		SceneManager.LoadScene("Boot");
-		World.RunFrames(10);
+		World.Boot();
 		CurrentMissionResults.Instance().MissionFinished(mode, true);
 		CurrentMissionResults.Instance().AddSoldierResult(SoldierRoster.Instance().CreateNewSoldier(0, 0), 0.5f, 30, 0);
 		CurrentMissionResults.Instance().AddSoldierResult(SoldierRoster.Instance().CreateNewSoldier(0, 0), -1f, 20, 0);

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class SavingTests
@@ -125,10 +124,7 @@ public class SavingTests
 	// Starts the example's game in the world's data folder, as the program does; a second call is the next run.
 	static PlayerData15 Start()
 	{
-		Host.Reset(Path.GetDirectoryName(Application.dataPath));
-		Scenes.Register();
-		SceneManager.LoadScene("Boot");
-		World.RunFrames(10);
+		World.Boot(Path.GetDirectoryName(Application.dataPath));
 		Assert.DoesNotContain(Host.Log, line => line.StartsWith("Error:"));
 		return PlayerData15.Instance();
 	}

@@ -185,7 +185,7 @@ public class SoldierTests
 	[Fact]
 	public void NotificationsScheduledOnPauseOrQuitAndCancelledOnResume()
 	{
-		FlowTests.Boot();
+		World.Boot();
 		// A time bar two of four 30-minute segments short, a weapon and a role researched in an hour.
 		TimeData.Instance().m_accelerationBar = 0.5f;
 		double hour = CurrentTime.GetCurrentTimeInSeconds() + 3600;

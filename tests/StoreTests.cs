@@ -10,7 +10,7 @@ public class StoreTests
 
 	static void Boot()
 	{
-		FlowTests.Boot();
+		World.Boot();
 		g_player = PlayerData15.Instance();
 	}
 

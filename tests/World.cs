@@ -13,13 +13,26 @@ static class World
 		Host.Reset(Directory.CreateTempSubdirectory("game-test").FullName);
 	}
 
-	/// <summary>The example's game from its boot to the front end of a new game.</summary>
-	public static void NewGame()
+	/// <summary>The example's game booted, in a new data folder or, as a next run, in the given one.</summary>
+	public static void Boot(string folder = null)
 	{
-		Reset();
+		if (folder == null)
+		{
+			Reset();
+		}
+		else
+		{
+			Host.Reset(folder);
+		}
 		Scenes.Register();
 		UnityEngine.SceneManagement.SceneManager.LoadScene("Boot");
 		RunFrames(10);
+	}
+
+	/// <summary>The example's game from its boot to the front end of a new game.</summary>
+	public static void NewGame()
+	{
+		Boot();
 		Program.Find("TitleScreen15/TitleScreen").SendMessage("OnStartClicked");
 		RunFrames(80);
 	}
