@@ -58,7 +58,7 @@ public class FrontEndHorizontalMenu : MonoBehaviour
         // Children are shifted so the model centres on its pivot in x, and sits at this object's
         // depth in z, with y left alone.
         Vector3 offSet      = m_scrollableModel.transform.position - totalMeshBound.center; offSet.y = 0;
-        offSet.z            += transform.position.z - totalMeshBound.center.z;
+        offSet.z            = transform.position.z - totalMeshBound.center.z;
         
         for (int i = 0, n = m_scrollableModel.transform.childCount; i < n; ++i)
         {
@@ -88,7 +88,7 @@ public class FrontEndHorizontalMenu : MonoBehaviour
         if (mesh)
         {
             boxCollider.size    = mesh.bounds.extents * 2;
-            boxCollider.center  = mesh.bounds.center * 0.5f;
+            boxCollider.center  = mesh.bounds.center;
         }
         boxCollider.isTrigger = true;
     }

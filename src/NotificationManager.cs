@@ -194,8 +194,9 @@ public class NotificationManager : MonoBehaviour
 
     void ResetNotifications()
 	{
-	    // Only IDs 0 to 19 are cancelled, so any reminder with an ID past 19 survives a reset.
-	    for (int i = 0; i < MAX_NOTIFICATIONS; i++)
+	    // IDs 0 to 19 are cancelled, and any handed out past them since the last reset; one past 19
+	    // from before a restart is not known here.
+	    for (int i = 0; i < Mathf.Max(MAX_NOTIFICATIONS, m_nextNotificationID); i++)
 	    {
 	        NotificationsAndroid.CancelNotification(i);
 	    }
@@ -204,9 +205,8 @@ public class NotificationManager : MonoBehaviour
 	
 	int GetNextID()
 	{
-		// Pre-increments, so the first ID handed out is 1 and ID 0 is never used.
-		m_nextNotificationID += 1;
-		return m_nextNotificationID;
+		// The first ID handed out is 0, so the first MAX_NOTIFICATIONS reminders are those a reset cancels.
+		return m_nextNotificationID++;
 	}
 
     public static NotificationManager Instance()

@@ -110,6 +110,9 @@ public class SceneAssetBundle : MonoBehaviour
                     ? UnityEngine.SceneManagement.SceneManager.GetActiveScene().name
                     : name;
 
+                // Reading the bundle loads it, and its scene can only be loaded once it is in.
+                AssetBundle assetBundle = www.assetBundle;
+
                 yield return UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(
                     name, additive
                         ? UnityEngine.SceneManagement.LoadSceneMode.Additive
@@ -119,10 +122,11 @@ public class SceneAssetBundle : MonoBehaviour
 
                 // The bundle is stored only after the scene is in, so the unload check never sees
                 // a half-loaded bundle.
-                m_assetBundle = www.assetBundle;
+                m_assetBundle = assetBundle;
 
                 m_state = eState.Success;
             }
+            www.Dispose();
         }
     }
 

@@ -112,6 +112,7 @@ public class FrontEndTests
 		{
 			World.Reset();
 			Host.RegisterScene("Level", () => new GameObject("LevelObject"));
+			Host.RegisterScene("Level", () => new GameObject("BundledLevelObject"), true);
 			Host.RegisterScene("Other", () => { });
 			AssetBundleManager manager = null;
 			Host.Build(() =>
@@ -130,7 +131,7 @@ public class FrontEndTests
 			SceneAssetBundle.AsyncBundleLoad load = AssetBundleManager.Instance().LoadLevelAdditiveAsync("Level");
 			World.RunFrames(4);
 			Assert.True(load.isDone);
-			Assert.NotNull(Program.Find("LevelObject"));
+			Assert.NotNull(Program.Find(bundleBuilt ? "BundledLevelObject" : "LevelObject"));	// the downloaded scene, not the built-in one
 			SceneManager.LoadScene("Other");
 			Host.RunFrame();
 			Assert.Equal(bundleBuilt, Host.Log.Contains("Unloading AssetBundle Level"));

@@ -192,6 +192,7 @@ public class PresentationTests
 			menu = Part("Menu", screen.transform, 0, 0.5f).AddComponent<FrontEndHorizontalMenu>();
 			menu.transform.localScale = new Vector3(4, 1, 1);
 			model = new GameObject("Model").transform;
+			model.position = new Vector3(0, 0, 0.5f);
 			menu.m_scrollableModel = model.gameObject;
 			menu.m_menuItems = new GameObject[3];
 			for (int i = 0; i < 3; i++)
@@ -201,6 +202,7 @@ public class PresentationTests
 			Part("Strip", model, 0, 4.5f);
 		});
 		Host.RunFrame();
+		Assert.Equal(0f, menu.m_menuItems[0].transform.position.z);	// the model's meshes sit at the menu's depth
 
 		// The 9-wide model may not leave a gap inside the menu's 4-wide limits.
 		menu.BeginTouch(Vector3.zero);

@@ -268,18 +268,34 @@ namespace UnityEngine
 		internal AssetBundle(string name)
 		{
 			this.name = name;
+			Host.g_loadedBundles.Add(name);
 		}
 
-		/// <summary>Nothing to release: a bundle here holds no assets.</summary>
-		public void Unload(bool unloadAllLoadedObjects) { }
+		/// <summary>Its scene can no longer be loaded; a bundle here holds no other assets.</summary>
+		public void Unload(bool unloadAllLoadedObjects) { Host.g_loadedBundles.Remove(name); }
 	}
 
 	/// <summary>Reads file:// addresses on this machine; anything else fails, as there is no network.</summary>
-	public class WWW
+	public class WWW : IDisposable
 	{
+		string m_bundleName;
+		AssetBundle m_assetBundle;
+
 		public string error { get; private set; }
-		public AssetBundle assetBundle { get; private set; }
 		public bool isDone { get { return true; } }
+
+		/// <summary>The bundle is loaded when this is first read, as the engine does.</summary>
+		public AssetBundle assetBundle
+		{
+			get
+			{
+				if (m_assetBundle == null && m_bundleName != null)
+				{
+					m_assetBundle = new AssetBundle(m_bundleName);
+				}
+				return m_assetBundle;
+			}
+		}
 
 		public static WWW LoadFromCacheOrDownload(string url, int version)
 		{
@@ -288,7 +304,7 @@ namespace UnityEngine
 			string path = url.StartsWith(scheme) ? url.Substring(scheme.Length) : null;
 			if (path != null && File.Exists(path))
 			{
-				www.assetBundle = new AssetBundle(Path.GetFileNameWithoutExtension(path));
+				www.m_bundleName = Path.GetFileNameWithoutExtension(path);
 			}
 			else
 			{
@@ -296,5 +312,8 @@ namespace UnityEngine
 			}
 			return www;
 		}
+
+		/// <summary>Nothing native is held here; a bundle already read stays loaded.</summary>
+		public void Dispose() { m_bundleName = null; }
 	}
 }

@@ -20,6 +20,8 @@ namespace UnityEngine
 		static List<Object> g_toDestroy = new List<Object>();
 		static List<(string name, LoadSceneMode mode, AsyncOperation op)> g_loads = new List<(string, LoadSceneMode, AsyncOperation)>();
 		static Dictionary<string, Action> g_scenes = new Dictionary<string, Action>();
+		static Dictionary<string, Action> g_bundleScenes = new Dictionary<string, Action>();
+		internal static HashSet<string> g_loadedBundles = new HashSet<string>();
 		static List<string> g_sceneOrder = new List<string>();
 		static Dictionary<string, Object> g_resources = new Dictionary<string, Object>();
 		static Dictionary<(Type, string), MethodInfo[]> g_methods = new Dictionary<(Type, string), MethodInfo[]>();
@@ -53,6 +55,8 @@ namespace UnityEngine
 			g_toDestroy.Clear();
 			g_loads.Clear();
 			g_scenes.Clear();
+			g_bundleScenes.Clear();
+			g_loadedBundles.Clear();
 			g_sceneOrder.Clear();
 			g_resources.Clear();
 			g_keysDown.Clear();
@@ -69,9 +73,15 @@ namespace UnityEngine
 
 		public static bool IsEditor { set { Application.g_isEditor = value; } }
 
-		/// <summary>Names a scene and what it holds: the action builds its objects when the scene loads.</summary>
-		public static void RegisterScene(string name, Action build)
+		/// <summary>Names a scene and what it holds: the action builds its objects when the scene loads.
+		/// A scene in the bundle of its name loads, in place of a built-in one, only while that bundle is loaded.</summary>
+		public static void RegisterScene(string name, Action build, bool inBundle = false)
 		{
+			if (inBundle)
+			{
+				g_bundleScenes[name] = build;
+				return;
+			}
 			if (!g_scenes.ContainsKey(name))
 			{
 				g_sceneOrder.Add(name);
@@ -594,7 +604,7 @@ namespace UnityEngine
 		static void LoadNow(string name, LoadSceneMode mode, AsyncOperation op)
 		{
 			Action build;
-			if (!g_scenes.TryGetValue(name, out build))
+			if (!(g_loadedBundles.Contains(name) && g_bundleScenes.TryGetValue(name, out build)) && !g_scenes.TryGetValue(name, out build))
 			{
 				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
 				op.isDone = true;
