@@ -56,18 +56,18 @@ public class FrontEndAnimations : MonoBehaviour
 	{
 		// A negative speed plays the lid clip backwards, so one clip serves both opening and
 		// closing.
-		m_caseOpenAnim.GetComponent<Animation>()["FECase_MainLid"].speed = (open ? m_caseAnimSpeed : -m_caseAnimSpeed);
+		m_caseOpenAnim["FECase_MainLid"].speed = (open ? m_caseAnimSpeed : -m_caseAnimSpeed);
 		if (immediately)
 		{
 			// Immediate mode starts at the end state, so the lid snaps to open at full length, or
 			// to closed at time 0.
-			m_caseOpenAnim.GetComponent<Animation>()["FECase_MainLid"].time = (open ? m_caseOpenAnim.GetComponent<Animation>()["FECase_MainLid"].length : 0.0f);
+			m_caseOpenAnim["FECase_MainLid"].time = (open ? m_caseOpenAnim["FECase_MainLid"].length : 0.0f);
 		}
 		else
 		{
 			// Animated mode starts from the opposite end so the clip runs across its full length
 			// in the chosen direction.
-			m_caseOpenAnim.GetComponent<Animation>()["FECase_MainLid"].time = (open ? 0.0f : m_caseOpenAnim.GetComponent<Animation>()["FECase_MainLid"].length);
+			m_caseOpenAnim["FECase_MainLid"].time = (open ? 0.0f : m_caseOpenAnim["FECase_MainLid"].length);
 		}
 		m_caseOpenAnim.Play("FECase_MainLid");
 		FrontEndAudioManager.Instance().OnCaseOpen();
@@ -77,57 +77,57 @@ public class FrontEndAnimations : MonoBehaviour
 	{
 		// Opening is ignored once the sliding lid has moved off time 0, so it cannot restart from
 		// closed partway through.
-		if (m_sliderOpenAnim.GetComponent<Animation>()["FECase_SlidingLid"].time > 0.0f && open)
+		if (m_sliderOpenAnim["FECase_SlidingLid"].time > 0.0f && open)
 		{
 			return;
 		}
-		m_sliderOpenAnim.GetComponent<Animation>()["FECase_SlidingLid"].speed = (open ? m_caseAnimSpeed : -m_caseAnimSpeed);
-		m_sliderOpenAnim.GetComponent<Animation>()["FECase_SlidingLid"].time = (open ? 0.0f : m_sliderOpenAnim.GetComponent<Animation>()["FECase_SlidingLid"].length);
+		m_sliderOpenAnim["FECase_SlidingLid"].speed = (open ? m_caseAnimSpeed : -m_caseAnimSpeed);
+		m_sliderOpenAnim["FECase_SlidingLid"].time = (open ? 0.0f : m_sliderOpenAnim["FECase_SlidingLid"].length);
 		m_sliderOpenAnim.Play("FECase_SlidingLid");
 	}
 
 	public void MoveCameraFromFrontToSlider(bool forwards)
 	{
-		m_cameraAnim.GetComponent<Animation>()["FrontToSlider"].speed = (forwards ? m_frontToSliderSpeed : -m_frontToSliderSpeed);
+		m_cameraAnim["FrontToSlider"].speed = (forwards ? m_frontToSliderSpeed : -m_frontToSliderSpeed);
 		// When going backwards, play starts at the clip's end so the negative speed walks it back
 		// to the start.
-		m_cameraAnim.GetComponent<Animation>()["FrontToSlider"].time = (forwards ? 0.0f : m_cameraAnim.GetComponent<Animation>()["FrontToSlider"].length);
+		m_cameraAnim["FrontToSlider"].time = (forwards ? 0.0f : m_cameraAnim["FrontToSlider"].length);
 		m_cameraAnim.Play("FrontToSlider");
 	}
 
 	public void MoveCameraFromSliderToLid(bool forwards)
 	{
-		m_cameraAnim.GetComponent<Animation>()["SliderToLid"].speed = (forwards ? m_sliderToLidSpeed : -m_sliderToLidSpeed);
-		m_cameraAnim.GetComponent<Animation>()["SliderToLid"].time = (forwards ? 0.0f : m_cameraAnim.GetComponent<Animation>()["SliderToLid"].length);
+		m_cameraAnim["SliderToLid"].speed = (forwards ? m_sliderToLidSpeed : -m_sliderToLidSpeed);
+		m_cameraAnim["SliderToLid"].time = (forwards ? 0.0f : m_cameraAnim["SliderToLid"].length);
 		m_cameraAnim.Play("SliderToLid");
 	}
 
 	public void MoveCameraFromLidToCentreScreen(bool forwards, bool immediately)
 	{
-		m_cameraAnim.GetComponent<Animation>()["LidToCentreScreen"].speed = (forwards ? m_lidToCentreScreenSpeed : -m_lidToCentreScreenSpeed);
+		m_cameraAnim["LidToCentreScreen"].speed = (forwards ? m_lidToCentreScreenSpeed : -m_lidToCentreScreenSpeed);
 		if (immediately)
 		{
 			// Immediate mode jumps to the destination end, the same way OpenCase does.
-			m_cameraAnim.GetComponent<Animation>()["LidToCentreScreen"].time = (forwards ? m_cameraAnim.GetComponent<Animation>()["LidToCentreScreen"].length : 0.0f);
+			m_cameraAnim["LidToCentreScreen"].time = (forwards ? m_cameraAnim["LidToCentreScreen"].length : 0.0f);
 		}
 		else
 		{
-			m_cameraAnim.GetComponent<Animation>()["LidToCentreScreen"].time = (forwards ? 0.0f : m_cameraAnim.GetComponent<Animation>()["LidToCentreScreen"].length);
+			m_cameraAnim["LidToCentreScreen"].time = (forwards ? 0.0f : m_cameraAnim["LidToCentreScreen"].length);
 		}
 		m_cameraAnim.Play("LidToCentreScreen");
 	}
 
 	public void MoveCameraFromCentreToLeftScreen(bool forwards)
 	{
-		m_cameraAnim.GetComponent<Animation>()["CentreToLeftScreen"].speed = (forwards ? m_centreToLeftScreenSpeed : -m_centreToLeftScreenSpeed);
-		m_cameraAnim.GetComponent<Animation>()["CentreToLeftScreen"].time = (forwards ? 0.0f : m_cameraAnim.GetComponent<Animation>()["CentreToLeftScreen"].length);
+		m_cameraAnim["CentreToLeftScreen"].speed = (forwards ? m_centreToLeftScreenSpeed : -m_centreToLeftScreenSpeed);
+		m_cameraAnim["CentreToLeftScreen"].time = (forwards ? 0.0f : m_cameraAnim["CentreToLeftScreen"].length);
 		m_cameraAnim.Play("CentreToLeftScreen");
 	}
 
 	public void MoveCameraFromCentreToRightScreen(bool forwards)
 	{
-		m_cameraAnim.GetComponent<Animation>()["CentreToRightScreen"].speed = (forwards ? m_centreToRightScreenSpeed : -m_centreToRightScreenSpeed);
-		m_cameraAnim.GetComponent<Animation>()["CentreToRightScreen"].time = (forwards ? 0.0f : m_cameraAnim.GetComponent<Animation>()["CentreToRightScreen"].length);
+		m_cameraAnim["CentreToRightScreen"].speed = (forwards ? m_centreToRightScreenSpeed : -m_centreToRightScreenSpeed);
+		m_cameraAnim["CentreToRightScreen"].time = (forwards ? 0.0f : m_cameraAnim["CentreToRightScreen"].length);
 		m_cameraAnim.Play("CentreToRightScreen");
 	}
 
@@ -135,12 +135,12 @@ public class FrontEndAnimations : MonoBehaviour
     {
 		// This reports true while any clip on the case animation is playing, not just the lid
 		// clip.
-		return m_caseOpenAnim.GetComponent<Animation>().isPlaying;
+		return m_caseOpenAnim.isPlaying;
 	}
     
     public bool IsCameraMoving()
     {
-		return m_cameraAnim.GetComponent<Animation>().isPlaying;
+		return m_cameraAnim.isPlaying;
 	}
     
     /// <summary>
