@@ -62,14 +62,14 @@ public class FrontEndHorizontalMenu : MonoBehaviour
         
         for (int i = 0, n = m_scrollableModel.transform.childCount; i < n; ++i)
         {
-            m_scrollableModel.transform.GetChild(i).transform.position = m_scrollableModel.transform.GetChild(i).transform.position + offSet;
+            m_scrollableModel.transform.GetChild(i).position = m_scrollableModel.transform.GetChild(i).position + offSet;
         }
 
         // Starts snapped so the current item's x is used as the model's x.
         m_snapToPositionX = m_menuItems[m_currentMenuItem].transform.position.x;
-        Vector3 m_scrollablePosition     = m_scrollableModel.transform.position;
-        m_scrollablePosition.x = m_snapToPositionX;
-        m_scrollableModel.transform.position = m_scrollablePosition;
+        Vector3 scrollablePosition     = m_scrollableModel.transform.position;
+        scrollablePosition.x = m_snapToPositionX;
+        m_scrollableModel.transform.position = scrollablePosition;
 
         Transform snapPoint = transform.FindChild("SnapPoint");
         // Falls back to this object's position when there is no SnapPoint child.
