@@ -75,9 +75,9 @@ internal class LoadingScreen15 : MonoBehaviour {
 		m_widgetGO.transform.localPosition = Vector3.zero;
 		m_widgetGO.transform.localScale = Vector3.one;
 		m_widgetGO.transform.localRotation = Quaternion.identity;
-		m_animation = base.gameObject.GetComponentInChildren<Animation>();
+		m_animation = gameObject.GetComponentInChildren<Animation>();
 
-		m_tickers = base.gameObject.GetComponentsInChildren<UILabelTicker>();
+		m_tickers = gameObject.GetComponentsInChildren<UILabelTicker>();
 		m_tipsTicker = GameObjectUtils.GetChildComponent<UILabelTicker>(transform, "MainTipText");
 		m_tipsTicker.SetText(GetNextTip());
 

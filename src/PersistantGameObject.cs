@@ -119,11 +119,11 @@ public class PersistantGameObject : MonoBehaviour
                     Debug.LogError("ERROR TEST");
                     Application.Quit();
                 }
-                Debug.Log("LOADED V1 " + base.name);
+                Debug.Log("LOADED V1 " + name);
             }
             else
             {
-                Debug.Log("No data in " + this.gameObject.gameObject);
+                Debug.Log("No data in " + this.gameObject);
             }
         }
         else
