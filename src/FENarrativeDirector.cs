@@ -117,8 +117,8 @@ class FENarrativeDirector : MonoBehaviour {
 		}
 		else if(BuildSettings.UseLocalisedStrings())
 		{
-			string timeString = string.Format(Localization.instance.Get("TEXT_Outbreak_In_Location"), location.GetLocationName().ToUpper());
-			BattleLogWidget.Instance().ShowSmallCharacterGoto(timeString, Localization.instance.Get("TEXT_Action_View"), GoToOutbreak, false, 3.0f);
+			string outbreakString = string.Format(Localization.instance.Get("TEXT_Outbreak_In_Location"), location.GetLocationName().ToUpper());
+			BattleLogWidget.Instance().ShowSmallCharacterGoto(outbreakString, Localization.instance.Get("TEXT_Action_View"), GoToOutbreak, false, 3.0f);
 		}
 		else
 		{

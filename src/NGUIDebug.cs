@@ -44,14 +44,14 @@ public class NGUIDebug : MonoBehaviour
 	{
 		// Only the centre's z is used, so a flat rectangle is drawn in the XY plane and depth is
 		// ignored.
-		Vector3 min = b.center;
+		Vector3 center = b.center;
 		Vector3 bottomLeft = b.center - b.extents;
 
 		Vector3 max = b.center + b.extents;
-		Debug.DrawLine(new Vector3(bottomLeft.x, bottomLeft.y, min.z), new Vector3(max.x, bottomLeft.y, min.z), Color.red);
-		Debug.DrawLine(new Vector3(bottomLeft.x, bottomLeft.y, min.z), new Vector3(bottomLeft.x, max.y, min.z), Color.red);
-		Debug.DrawLine(new Vector3(max.x, bottomLeft.y, min.z), new Vector3(max.x, max.y, min.z), Color.red);
-		Debug.DrawLine(new Vector3(bottomLeft.x, max.y, min.z), new Vector3(max.x, max.y, min.z), Color.red);
+		Debug.DrawLine(new Vector3(bottomLeft.x, bottomLeft.y, center.z), new Vector3(max.x, bottomLeft.y, center.z), Color.red);
+		Debug.DrawLine(new Vector3(bottomLeft.x, bottomLeft.y, center.z), new Vector3(bottomLeft.x, max.y, center.z), Color.red);
+		Debug.DrawLine(new Vector3(max.x, bottomLeft.y, center.z), new Vector3(max.x, max.y, center.z), Color.red);
+		Debug.DrawLine(new Vector3(bottomLeft.x, max.y, center.z), new Vector3(max.x, max.y, center.z), Color.red);
 	}
 
 	void OnGUI ()

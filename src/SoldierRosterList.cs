@@ -17,12 +17,12 @@ class SoldierRosterList : MonoBehaviour
 	static int SortSoldierItem(Transform a, Transform b)
 	{
 		// Get score for a
-		SoldierRosterListItem eA = a.GetComponent<SoldierRosterListItem>();
-		SoldierRosterListItem eB = b.GetComponent<SoldierRosterListItem>();
+		SoldierRosterListItem itemA = a.GetComponent<SoldierRosterListItem>();
+		SoldierRosterListItem itemB = b.GetComponent<SoldierRosterListItem>();
 		int aScore;
-		if(eA != null)
+		if(itemA != null)
 		{
-			aScore = eA.GetOrderScore();
+			aScore = itemA.GetOrderScore();
 		}
 		else
 		{
@@ -34,9 +34,9 @@ class SoldierRosterList : MonoBehaviour
 
 		// Get score for b
 		int bScore;
-		if(eB != null)
+		if(itemB != null)
 		{
-			bScore = eB.GetOrderScore();
+			bScore = itemB.GetOrderScore();
 		}
 		else
 		{
