@@ -65,8 +65,7 @@ public class AssetBundleManager : MonoBehaviour
         {
             // The path points inside the main OBB archive through a jar URI; SceneAssetBundle
             // appends the bundle file name after the "!/".
-            string fullPath = "jar:file://" + mainObbPath + "!/";
-            return fullPath;
+            return "jar:file://" + mainObbPath + "!/";
         }
         // Without an OBB path, bundles are read from the build folder one level above the data
         // path.
