@@ -39,7 +39,7 @@ public class MissionRewards
     public void MissionCreated()
     {
         m_zomberries = ZomberryPot.Instance().GetSideMissionReward();
-        m_researchPoints = (int) ResearchPot.Instance().GetSideMissionReward(m_authoredResearchPoints);
+        m_researchPoints = ResearchPot.Instance().GetSideMissionReward(m_authoredResearchPoints);
     }
 
     public bool IsUnlockMission()

@@ -41,7 +41,7 @@ public class MissionSpecController : MonoBehaviour
             // Negative mode values are not guarded.
             if (index < 6)
             {
-                m_specs[(int)spec.m_mode] = spec;
+                m_specs[index] = spec;
             }
         }
     }

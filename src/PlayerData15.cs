@@ -29,11 +29,11 @@ public class PlayerData15 : MonoBehaviour
     private static PlayerData15 g_instance = null;
 
     public int m_startNumResearchPoints = 5;
-    private SecureInt m_numResearchPoints = (SecureInt)0;
-    private SecureInt m_numZomberries = (SecureInt)0;
-    private SecureInt m_numCredits = (SecureInt)0;
-    private SecureInt m_creditsFromStage = (SecureInt)0;
-    private SecureLong m_points = (SecureLong)0L;
+    private SecureInt m_numResearchPoints = 0;
+    private SecureInt m_numZomberries = 0;
+    private SecureInt m_numCredits = 0;
+    private SecureInt m_creditsFromStage = 0;
+    private SecureLong m_points = 0L;
     private int m_totalNumResearchPointsSpent = 0;
     private int m_totalNumResearchPointsEarned = 0;
     private int m_totalNumResearchPointsPaidFor = 0;
@@ -42,7 +42,7 @@ public class PlayerData15 : MonoBehaviour
     private int m_numZomberriesPaidFor = 0;
     private int m_numZomberriesCollected = 0;
     private int m_numZomberriesSpent = 0;
-    private SecureInt m_healthPacks = (SecureInt) 0;
+    private SecureInt m_healthPacks = 0;
     private long m_maxPoints = 0;
 
     /// <summary>
@@ -141,7 +141,7 @@ public class PlayerData15 : MonoBehaviour
         // are not read.
         if (dummyNum >= 0)
         {
-            m_points = (SecureLong)dummyNum;
+            m_points = dummyNum;
             m_maxPoints = dummymaxNum;
         }
         else
@@ -203,12 +203,12 @@ public class PlayerData15 : MonoBehaviour
         // Stage credits only join the banked total when the scenario completes. Quitting throws
         // them away.
         m_numCredits += m_creditsFromStage;
-        m_creditsFromStage = (SecureInt)0;
+        m_creditsFromStage = 0;
     }
 
     private void OnQuitScenario()
     {
-        m_creditsFromStage = (SecureInt)0;
+        m_creditsFromStage = 0;
     }
     #endregion
 
@@ -277,7 +277,7 @@ public class PlayerData15 : MonoBehaviour
 
         // Fractional boost gains are carried in m_bonusResearchPointsDelta across calls. With a
         // 0.25 boost, awards of 3 and 2 give 0.75, then 1.25, which pays out 1 and keeps 0.25.
-        m_bonusResearchPointsDelta += ((float)num) * Instance().GetBoostAmount(eBoostType.RESEARCH_POINTS);
+        m_bonusResearchPointsDelta += num * Instance().GetBoostAmount(eBoostType.RESEARCH_POINTS);
         int awardAsInt = 0;
         // Subtracts one at a time and keeps the remainder, so the fraction below 1 is never lost.
         while (m_bonusResearchPointsDelta >= 1f)
@@ -519,7 +519,7 @@ public class PlayerData15 : MonoBehaviour
 
         // Rounded down for each award, with no carry, unlike research points. With a 0.1 boost an
         // award of 9 gives no bonus.
-        int awardAsInt = Mathf.FloorToInt(((float)num) * Instance().GetBoostAmount(eBoostType.SCORE));
+        int awardAsInt = Mathf.FloorToInt(num * Instance().GetBoostAmount(eBoostType.SCORE));
         if (awardAsInt > 0)
         {
             m_points += awardAsInt;

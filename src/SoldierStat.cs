@@ -46,7 +46,7 @@ public class SoldierStat : MonoBehaviour
 	{
 		// Ratio of current level to the curve's last x; for example level 3 on a curve ending at
 		// 12 gives 0.25.
-		return (float)(int)m_level / (float)GetMaxLevel();
+		return (float)m_level / GetMaxLevel();
 	}
 
 	public int GetMaxLevel()
