@@ -61,7 +61,7 @@ public class OnlineTweakedGameObject : MonoBehaviour
 
         // Attempt to download custom tweak file
         // If no custom tweak file exists, use the default
-        if (!m_downloader.DownloadTweakFile(m_fileName, version, new R2TweakFileDownloader.FileDownloadedCallback(this.OnFileDownloaded)))
+        if (!m_downloader.DownloadTweakFile(m_fileName, version, OnFileDownloaded))
         {
             AmazonS3 s3 = OnlineTweakFileVersionController.Instance().GetComponent<AmazonS3>();
             if (s3 != null)
@@ -114,7 +114,7 @@ public class OnlineTweakedGameObject : MonoBehaviour
         fileNameWithSegment += segmentation + m_fileName.Substring(extIndex, m_fileName.Length - extIndex);
         Debug.Log("Saving " + fileNameWithSegment);
 
-        DataSerialisationTool.Save(Path.Combine("TweakFiles/", fileNameWithSegment), new DataSerialisationTool.SerialiseDataCallback(SaveCallback));
+        DataSerialisationTool.Save(Path.Combine("TweakFiles/", fileNameWithSegment), SaveCallback);
         m_accessingFile = false;
     }
 
@@ -139,7 +139,7 @@ public class OnlineTweakedGameObject : MonoBehaviour
 
             m_accessingFile = true;
 
-            if (!DataSerialisationTool.Load(fileLocalPath, new DataSerialisationTool.SerialiseDataCallback(LoadCallback)))
+            if (!DataSerialisationTool.Load(fileLocalPath, LoadCallback))
             {
                 Debug.LogWarning("Failed to load " + m_fileName);
                 m_accessingFile = false;
