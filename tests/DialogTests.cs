@@ -11,23 +11,9 @@ public class DialogTests
 
 	static void Build()
 	{
-		World.Reset();
-		Host.Build(() =>
-		{
-			GameObject game = new GameObject("Game");
-			game.AddComponent<TimeScaleController>();
-			game.AddComponent<ProfileManager>();
-			game.AddComponent<BackController>();
-			game.AddComponent<GameStateDataController>();
-			game.AddComponent<TimeData>();
-			game.AddComponent<FrontEndStateController>();
-			Scenes.BuildDialogData(game);
-			Scenes.Child(game, "Profile").AddComponent<PersistantGameObject>().gameObject.AddComponent<PlayerData15>();
-			g_location = new GameObject("London").AddComponent<GlobeLocationData>();
-			Scenes.BuildDialogs(new GameObject("Frontend"));
-		});
-		Host.RunFrame();
+		World.NewGame();
 		g_dialogs = DialogManager.Instance();
+		g_location = new GameObject("London").AddComponent<GlobeLocationData>();
 	}
 
 	static GameObject Find(string dialog, string child = null)
